@@ -1,0 +1,22 @@
+using UnityEngine;
+using Parse;
+
+public class ParseInit : MonoBehaviour {
+
+    /// <summary>
+    /// Sets up the Parse client on Start. The application id and server URL must match the backend.
+    /// </summary>
+    void Start () {
+        ParseInitializeBehaviour fbInit = new GameObject("ParseInitializeBehaviour").AddComponent<ParseInitializeBehaviour>();
+        fbInit.applicationID = "YOUR_PARSE_APPLICATION_ID";
+        fbInit.dotnetKey = "";
+
+		ParseClient.Initialize(new ParseClient.Configuration {
+				WindowsKey = "win_test",
+				ApplicationId = "YOUR_PARSE_APPLICATION_ID",
+				Server = "https://parse.gamestudio.example/parse/"
+
+		});
+    }
+
+}

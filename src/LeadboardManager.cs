@@ -89,7 +89,7 @@ public class LeadboardManager : MonoBehaviour
 	        List<string> friendIds = new List<string>();
 	        List<Score> FriendsData = new List<Score>();
 
-	        foreach (var friendDesc in SocialController.Instance.Friends)
+	        foreach (Dictionary<string, object> friendDesc in SocialController.Instance.Friends)
 	        {
 	            friendIds.Add((string)friendDesc["id"]);
 	        }

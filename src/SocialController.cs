@@ -508,7 +508,7 @@ public class SocialController : MonoBehaviour {
 		}
 
 		// After a defeat, map scrolling is re-enabled only if no global canvas panel is open.
-		if (LevelManager.Instance.gameStatus == LevelManager.GameStatus.GAME_DEFEAT) {
+		if (LevelManager.Instance.gameStatus == GameState.GameOver) {
 			InitScript.mapScrolling = true;
 			foreach (Transform CG in InitScript.canvasGlobal) {
 				if (CG.gameObject.activeSelf == true) {

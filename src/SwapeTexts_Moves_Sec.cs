@@ -13,7 +13,7 @@ public class SwapeTexts_Moves_Sec : MonoBehaviour
     {
         moves.SetActive(false);
         sec.SetActive(false);
-        if (LevelManager.Instance.limitType == LimitType.MOVES)
+        if (LevelManager.Instance.limitType == LIMIT.MOVES)
         {
             moves.SetActive(true);
         }

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+/// <summary>
+/// Infinite lifes for a number of minutes of play time.
+/// </summary>
+public class InfiniteLifeTimer : MonoBehaviour
+{
+    public static InfiniteLifeTimer Instance;
+    public bool isInfinite_Life;
+    private float endTime;
+
+    void Awake()
+    {
+        Instance = this;
+    }
+
+    void Update()
+    {
+        if (isInfinite_Life && Time.unscaledTime >= endTime)
+        {
+            isInfinite_Life = false;
+        }
+    }
+
+    public void OnInfiniteLife(int minutes)
+    {
+        endTime = Time.unscaledTime + minutes * 60;
+        isInfinite_Life = true;
+    }
+}

@@ -1,0 +1,6 @@
+public enum ItemsTypes
+{
+    NONE,
+    BOMB,
+    INGREDIENT
+}

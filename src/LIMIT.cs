@@ -1,0 +1,5 @@
+public enum LIMIT
+{
+    MOVES,
+    TIME
+}

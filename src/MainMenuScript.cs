@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class MainMenuScript : MonoBehaviour
+{
+    public static MainMenuScript Instance;
+    public GameObject fb_Button;
+
+    void Awake()
+    {
+        Instance = this;
+    }
+}

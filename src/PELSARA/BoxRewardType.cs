@@ -1,0 +1,8 @@
+namespace PELSARA
+{
+    public enum BoxRewardType
+    {
+        Diamond,
+        Life
+    }
+}

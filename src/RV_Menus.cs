@@ -1,0 +1,7 @@
+public enum RV_Menus
+{
+    SpinWheel,
+    BoosterMenu,
+    SpinTokens,
+    MapPage
+}

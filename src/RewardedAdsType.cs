@@ -1,0 +1,4 @@
+public enum RewardedAdsType
+{
+    GetGems
+}

@@ -1,0 +1,5 @@
+public enum SquareTypes
+{
+    NONE,
+    WIREBLOCK
+}

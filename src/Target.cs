@@ -1,0 +1,9 @@
+public enum Target
+{
+    STARS,
+    BLOCKS,
+    COLLECT,
+    ITEMS,
+    CAGES,
+    BOMBS
+}

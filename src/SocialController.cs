@@ -468,10 +468,7 @@ public class SocialController : MonoBehaviour {
 										friends.userImage = imageF.image.sprite;
 									}
 								}
-								// FriendsMapData is keyed by level, so Add throws if two friends
-								// share a level; that exception faults the task, and the wait loop
-								// below only checks IsCompleted, so the map update still runs.
-								SocialController.FriendsMapData.Add(friends.level, friends);
+								SocialController.FriendsMapData[friends.level] = friends;
 							}
 						}
 					});

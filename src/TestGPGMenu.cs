@@ -329,32 +329,33 @@ public class TestGPGMenu : MonoBehaviour {
         if (Social.localUser.authenticated)
         {
             int levelnum = PlayerPrefs.GetInt("CurrentUnlockedLevel");
-            // The ranges are exclusive at both ends and must stay in ascending order. A new
+            // A milestone is due once the level is past it, so each range is exclusive at its
+            // lower end and inclusive at its upper end; they must stay in ascending order. A new
             // milestone needs a new range here and a new case in UnlockAchivementOnWin, with the
             // same ID string in both.
-            if (levelnum > 10 && levelnum < 50)
+            if (levelnum > 10 && levelnum <= 50)
             {
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_10", 100, (bool success) => { });
             }
-            else if (levelnum > 50 && levelnum < 100)
+            else if (levelnum > 50 && levelnum <= 100)
             {
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_10", 100, (bool success) => { });
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_50", 100, (bool success) => { });
             }
-            else if (levelnum > 100 && levelnum < 200)
+            else if (levelnum > 100 && levelnum <= 200)
             {
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_10", 100, (bool success) => { });
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_50", 100, (bool success) => { });
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_100", 100, (bool success) => { });
             }
-            else if (levelnum > 200 && levelnum < 300)
+            else if (levelnum > 200 && levelnum <= 300)
             {
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_10", 100, (bool success) => { });
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_50", 100, (bool success) => { });
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_100", 100, (bool success) => { });
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_200", 100, (bool success) => { });
             }
-            else if (levelnum > 300 && levelnum < 350)
+            else if (levelnum > 300 && levelnum <= 350)
             {
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_10", 100, (bool success) => { });
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_50", 100, (bool success) => { });
@@ -362,7 +363,7 @@ public class TestGPGMenu : MonoBehaviour {
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_200", 100, (bool success) => { });
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_300", 100, (bool success) => { });
             }
-            else if (levelnum > 350 && levelnum < 400)
+            else if (levelnum > 350 && levelnum <= 400)
             {
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_10", 100, (bool success) => { });
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_50", 100, (bool success) => { });
@@ -371,7 +372,7 @@ public class TestGPGMenu : MonoBehaviour {
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_300", 100, (bool success) => { });
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_350", 100, (bool success) => { });
             }
-            else if (levelnum > 400 && levelnum < 450)
+            else if (levelnum > 400 && levelnum <= 450)
             {
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_10", 100, (bool success) => { });
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_50", 100, (bool success) => { });
@@ -381,7 +382,7 @@ public class TestGPGMenu : MonoBehaviour {
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_350", 100, (bool success) => { });
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_400", 100, (bool success) => { });
             }
-            else if (levelnum > 450 && levelnum < 500)
+            else if (levelnum > 450 && levelnum <= 500)
             {
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_10", 100, (bool success) => { });
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_50", 100, (bool success) => { });
@@ -392,7 +393,7 @@ public class TestGPGMenu : MonoBehaviour {
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_400", 100, (bool success) => { });
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_450", 100, (bool success) => { });
             }
-            else if (levelnum > 500 && levelnum < 600)
+            else if (levelnum > 500 && levelnum <= 600)
             {
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_10", 100, (bool success) => { });
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_50", 100, (bool success) => { });
@@ -404,7 +405,7 @@ public class TestGPGMenu : MonoBehaviour {
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_450", 100, (bool success) => { });
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_500", 100, (bool success) => { });
             }
-            else if (levelnum > 600 && levelnum < 700)
+            else if (levelnum > 600 && levelnum <= 700)
             {
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_10", 100, (bool success) => { });
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_50", 100, (bool success) => { });
@@ -417,7 +418,7 @@ public class TestGPGMenu : MonoBehaviour {
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_500", 100, (bool success) => { });
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_600", 100, (bool success) => { });
             }
-            else if (levelnum > 700 && levelnum < 800)
+            else if (levelnum > 700 && levelnum <= 800)
             {
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_10", 100, (bool success) => { });
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_50", 100, (bool success) => { });
@@ -431,7 +432,7 @@ public class TestGPGMenu : MonoBehaviour {
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_600", 100, (bool success) => { });
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_700", 100, (bool success) => { });
             }
-            else if (levelnum > 800 && levelnum < 900)
+            else if (levelnum > 800 && levelnum <= 900)
             {
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_10", 100, (bool success) => { });
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_50", 100, (bool success) => { });
@@ -446,7 +447,7 @@ public class TestGPGMenu : MonoBehaviour {
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_700", 100, (bool success) => { });
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_800", 100, (bool success) => { });
             }
-            else if (levelnum > 900 && levelnum < 1000)
+            else if (levelnum > 900 && levelnum <= 1000)
             {
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_10", 100, (bool success) => { });
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_50", 100, (bool success) => { });
@@ -462,7 +463,7 @@ public class TestGPGMenu : MonoBehaviour {
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_800", 100, (bool success) => { });
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_900", 100, (bool success) => { });
             }
-            else if (levelnum > 1000 && levelnum < 1500)
+            else if (levelnum > 1000 && levelnum <= 1500)
             {
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_10", 100, (bool success) => { });
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_50", 100, (bool success) => { });
@@ -479,7 +480,7 @@ public class TestGPGMenu : MonoBehaviour {
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_900", 100, (bool success) => { });
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_1000", 100, (bool success) => { });
             }
-            else if (levelnum > 1500 && levelnum < 2000)
+            else if (levelnum > 1500 && levelnum <= 2000)
             {
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_10", 100, (bool success) => { });
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_50", 100, (bool success) => { });
@@ -497,7 +498,7 @@ public class TestGPGMenu : MonoBehaviour {
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_1000", 100, (bool success) => { });
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_1500", 100, (bool success) => { });
             }
-            else if (levelnum > 2000 && levelnum < 2500)
+            else if (levelnum > 2000 && levelnum <= 2500)
             {
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_10", 100, (bool success) => { });
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_50", 100, (bool success) => { });
@@ -516,7 +517,7 @@ public class TestGPGMenu : MonoBehaviour {
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_1500", 100, (bool success) => { });
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_2000", 100, (bool success) => { });
             }
-            else if (levelnum > 2500 && levelnum < 3000)
+            else if (levelnum > 2500 && levelnum <= 3000)
             {
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_10", 100, (bool success) => { });
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_50", 100, (bool success) => { });
@@ -536,7 +537,7 @@ public class TestGPGMenu : MonoBehaviour {
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_2000", 100, (bool success) => { });
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_2500", 100, (bool success) => { });
             }
-            else if (levelnum > 3000 && levelnum < 3500)
+            else if (levelnum > 3000 && levelnum <= 3500)
             {
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_10", 100, (bool success) => { });
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_50", 100, (bool success) => { });
@@ -557,7 +558,7 @@ public class TestGPGMenu : MonoBehaviour {
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_2500", 100, (bool success) => { });
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_3000", 100, (bool success) => { });
             }
-            else if (levelnum >= 3500)
+            else if (levelnum > 3500)
             {
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_10", 100, (bool success) => { });
                 Social.ReportProgress("ACHIEVEMENT_ID_LEVEL_50", 100, (bool success) => { });

@@ -276,6 +276,7 @@ public class UserUpdatedData : MonoBehaviour {
 					}  	
 				}
 			}
+			PlayerPrefs.SetInt ("CurrentUnlockedLevel", MaxLevel);
 			if (otherDataVale != null && otherDataVale.Count > 0) {
 				if (otherDataVale.Count > 0) {
 					foreach (KeyValuePair<string, object> data in otherDataVale) {

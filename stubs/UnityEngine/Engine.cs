@@ -36,6 +36,10 @@ namespace UnityEngine
         /// </summary>
         public static void Reset()
         {
+            foreach (GameObject root in roots)
+            {
+                MarkDestroyed(root);
+            }
             roots.Clear();
             routines.Clear();
             invokes.Clear();

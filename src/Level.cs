@@ -37,6 +37,10 @@ public class Level : MonoBehaviour
 		
 		public void StartLevel ()
 		{
+				// Opens the level as a map button does, once Start's rule has it unlocked.
+				if (PlayerPrefs.GetInt ("Score" + (number - 1)) > 0) {
+						LevelMapDisplayer.OnLevelSelected (number);
+				}
 		}
 
 }

@@ -407,6 +407,7 @@ public static class Commands
             Spine.TrackEntry entry;
             return "Skeleton " + (((SkeletonGraphic)part).AnimationState.tracks.TryGetValue(0, out entry) ? entry.animation : "none");
         }
+        if (part is ParticleSystem) return "Particles played " + ((ParticleSystem)part).plays;
         if (part is Animator && ((Animator)part).state != null) return "Animator " + ((Animator)part).state;
         return null;
     }

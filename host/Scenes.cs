@@ -226,6 +226,7 @@ public static class Scenes
         }
 
         SettingsMenu settings = menus.settingsMenu.AddComponent<SettingsMenu>();
+        Term(menus.settingsMenu, "Title", "Settings");
         settings.appVersion = Term(menus.settingsMenu, "Version", "Version number", LocalizationCallBack.TypeofData.version);
         settings.parseUserId = Term(menus.settingsMenu, "UserId", "User id", LocalizationCallBack.TypeofData.userID);
         settings.eng_tick = Obj("Tick", Obj("English", menus.settingsMenu));

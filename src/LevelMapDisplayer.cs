@@ -82,7 +82,8 @@ public class LevelMapDisplayer : MonoBehaviour
         int theme = PlayerPrefs.GetInt("GameTheme") - 1;
         foreach (MapLocation location in locations)
         {
-            for (int i = 0; i < location.themeArt.Length; i++)
+            // A theme number the map has no art for leaves the art as it is, as in SelectObjects.
+            for (int i = 0; theme >= 0 && theme < location.themeArt.Length && i < location.themeArt.Length; i++)
             {
                 location.themeArt[i].SetActive(i == theme);
             }

@@ -79,3 +79,184 @@ public class MapTests : SceneTest
         Assert.Equal(Find("LevelTiles/Level20").transform.localPosition.x, PlayerPrefs.GetFloat("Level_X_20"));
     }
 }
+
+public class MenuTests : SceneTest
+{
+    [Fact]
+    public void ChoosingAThemeSavesTicksColoursAndTracksIt()
+    {
+        Start();
+        Assert.Equal(2, PlayerPrefs.GetInt("GameTheme"));
+        Assert.True(Find("CanvasGlobal/ThemeChange/Show_White/Tick").activeSelf);
+        Assert.True(Shown("Map/Location1/Theme2"));
+
+        Run("call CanvasGlobal GUIEvents ThemeManuMap", "call SelectObjects SelectObjects OnButtonChange 5");
+        Assert.Equal(5, PlayerPrefs.GetInt("GameTheme"));
+        Assert.True(Shown("CanvasGlobal/ThemeChange/Ocean/Tick"));
+        Assert.False(Shown("CanvasGlobal/ThemeChange/Show_White/Tick"));
+        Assert.Equal(Find("SelectObjects").GetComponent<SelectObjects>().Color_items[0].theme_Ocean, Find("MapUI/Title").GetComponent<UnityEngine.UI.Text>().color);
+        Assert.Equal("pattern_Ocean", Find("Background/Pattern").GetComponent<UnityEngine.UI.RawImage>().texture.name);
+        Assert.True(Shown("Map/Location2/Theme5"));
+        Assert.False(Shown("Map/Location2/Theme2"));
+        Assert.False(Shown("CanvasGlobal/Loading"));
+        Assert.Contains("ThemesButtonTracks Ocean", Log);
+    }
+
+    [Fact]
+    public void ChristmasSetsItsIndicatorAndAnUnknownThemeOnlyLogs()
+    {
+        Start();
+        Run("call SelectObjects SelectObjects OnButtonChange 14");
+        Assert.Equal(1, PlayerPrefs.GetInt("ThemeIndiator"));
+        Run("call SelectObjects SelectObjects OnButtonChange 99");
+        Assert.Equal(99, PlayerPrefs.GetInt("GameTheme"));
+        Assert.True(Find("CanvasGlobal/ThemeChange/Christmas/Tick").activeSelf);
+        Assert.Contains("Theme not Found", Log);
+        Assert.Contains("ThemesButtonTracks Sea_Beach", Log);
+    }
+
+    [Fact]
+    public void WhatsNewShowsOncePerVersionPastLevelOne()
+    {
+        Start();
+        Assert.False(Find("Popups/WhatsNew").activeSelf);
+        PlayerPrefs.SetInt("CurrentUnlockedLevel", 2);
+        Application.version = "1.1";
+        Start();
+        Assert.True(Shown("Popups/WhatsNew"));
+        Assert.Equal("Version - 1.1", TextOf("Popups/WhatsNew/Version"));
+        Start();
+        Assert.False(Find("Popups/WhatsNew").activeSelf);
+    }
+
+    [Fact]
+    public void ANewPlayerNeverSeesWhatsNew()
+    {
+        Application.version = "2.0";
+        Start();
+        Assert.False(Find("Popups/WhatsNew").activeSelf);
+        Assert.Equal("2.0", PlayerPrefs.GetString("VersionValue"));
+    }
+
+    [Fact]
+    public void TheHalloweenOfferShowsOnceAndNotOnTheHalloweenTheme()
+    {
+        Start();
+        PlayerPrefs.SetInt("GameTheme", 13);
+        Run("call Popups VersionDetails CheckHalloweenSeason");
+        Assert.False(Find("Popups/Halloween").activeSelf);
+        PlayerPrefs.SetInt("GameTheme", 2);
+        Run("call Popups VersionDetails CheckHalloweenSeason");
+        Assert.True(Shown("Popups/Halloween"));
+        Run("call Popups VersionDetails CloseHalloweenMenu", "call Popups VersionDetails CheckHalloweenSeason");
+        Assert.False(Find("Popups/Halloween").activeSelf);
+    }
+
+    [Fact]
+    public void TheAgeSliderEnablesConfirmFromThree()
+    {
+        Start();
+        Run("set Popups/Age/Slider Slider value 2", "call Popups VersionDetails ChangeAgeText");
+        Assert.False(Find("Popups/Age/Confirm").GetComponent<UnityEngine.UI.Button>().interactable);
+        Run("set Popups/Age/Slider Slider value 3", "call Popups VersionDetails ChangeAgeText", "call Popups VersionDetails openURL https://example.com/age");
+        Assert.True(Find("Popups/Age/Confirm").GetComponent<UnityEngine.UI.Button>().interactable);
+        Assert.Equal("3", TextOf("Popups/Age/AgeText"));
+        Assert.Contains("OpenURL: https://example.com/age", Log);
+    }
+
+    [Fact]
+    public void SettingsOfferTheDeviceLanguageAndSwitchBetweenTheTwo()
+    {
+        Application.systemLanguage = SystemLanguage.French;
+        Start();
+        Run("call CanvasGlobal GUIEvents Settings CanvasGlobal/SettingsMenu");
+        Assert.True(Shown("CanvasGlobal/SettingsMenu/Device/Tick"));
+        Assert.False(Shown("CanvasGlobal/SettingsMenu/English/Tick"));
+        Assert.Equal("Française", TextOf("CanvasGlobal/SettingsMenu/Device/Name"));
+        Assert.Equal("Paramètres", TextOf("CanvasGlobal/SettingsMenu/Title"));
+        Assert.False(Shown("CanvasGlobal/SettingsMenu/Logout"));
+        Assert.False(Shown("CanvasGlobal/SettingsMenu/UserId"));
+
+        Run("call CanvasGlobal/SettingsMenu SettingsMenu SetEnglish");
+        Assert.True(Shown("CanvasGlobal/SettingsMenu/English/Tick"));
+        Assert.False(Shown("CanvasGlobal/SettingsMenu/Device/Tick"));
+        Assert.Equal("Settings", TextOf("CanvasGlobal/SettingsMenu/Title"));
+        Run("call CanvasGlobal/SettingsMenu SettingsMenu SetDeviceLanguage");
+        Assert.Equal("Paramètres", TextOf("CanvasGlobal/SettingsMenu/Title"));
+    }
+
+    [Fact]
+    public void AnEnglishDeviceHasNoDeviceRow()
+    {
+        Start();
+        Run("call CanvasGlobal GUIEvents Settings CanvasGlobal/SettingsMenu");
+        Assert.True(Shown("CanvasGlobal/SettingsMenu/English/Tick"));
+        Assert.False(Shown("CanvasGlobal/SettingsMenu/Device"));
+    }
+
+    [Fact]
+    public void TheBackKeyOpensTheMainMenuOnlyWithNoMenuOpen()
+    {
+        Start();
+        CanvasGlobalMenu.Instance.gemsShop.SetActive(true);
+        Input.Release(KeyCode.Escape);
+        Engine.Frames(1);
+        Assert.False(Shown("CanvasGlobal/MainMenu"));
+        CanvasGlobalMenu.Instance.gemsShop.SetActive(false);
+        Input.Release(KeyCode.Escape);
+        Engine.Frames(1);
+        Assert.True(Shown("CanvasGlobal/MainMenu"));
+    }
+
+    [Theory]
+    [InlineData("GoMainMenu", "MainMenu")]
+    [InlineData("ThemeManu", "ThemeChange")]
+    [InlineData("SpotsChangeMap", "SpotsChangeMenu")]
+    [InlineData("OpenLetterMap", "FacebookInfo")]
+    [InlineData("OpenGemsMap", "GemsShop")]
+    [InlineData("SpinWheel", "PrizeWheel")]
+    public void MenuButtonsOpenTheirMenuUnlessLoading(string opener, string menu)
+    {
+        PlayerPrefs.SetInt("Sound", 1);
+        Start();
+        CanvasGlobalMenu.Instance.loading.SetActive(true);
+        Run("call CanvasGlobal GUIEvents " + opener);
+        Assert.False(Shown("CanvasGlobal/" + menu));
+        CanvasGlobalMenu.Instance.loading.SetActive(false);
+        Run("call CanvasGlobal GUIEvents " + opener);
+        Assert.True(Shown("CanvasGlobal/" + menu));
+        Assert.False(InitScript.mapScrolling);
+        Assert.Equal("click", SoundBase.Instance.GetComponent<AudioSource>().lastPlayed.name);
+    }
+
+    [Fact]
+    public void PlayShowsLoadingAndLoadsTheLevel()
+    {
+        Start();
+        Run("call CanvasGlobal GUIEvents Play");
+        Assert.True(Shown("CanvasGlobal/Loading"));
+        Engine.Frames(1);
+        Assert.Equal("game", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.NotNull(Find("GameField"));
+    }
+
+    [Fact]
+    public void SoundsFollowTheSoundSettingAndTheThunderStrikesEveryTwoSeconds()
+    {
+        Start();
+        Assert.False(Find("Music").GetComponent<AudioSource>().enabled);
+        PlayerPrefs.SetInt("Sound", 1);
+        Start();
+        Assert.True(Find("Music").GetComponent<AudioSource>().enabled);
+        ParticleSystem thunder = Find("Thunder").GetComponent<ParticleSystem>();
+        Engine.Wait(1.9f);
+        Assert.Equal(0, thunder.plays);
+        Engine.Wait(0.2f);
+        Assert.Equal(1, thunder.plays);
+        Assert.Equal("thunder", Find("Thunder").GetComponent<AudioSource>().lastPlayed.name);
+        PlayerPrefs.SetInt("Sound", 0);
+        Engine.Wait(2);
+        Assert.Equal(2, thunder.plays);
+        Assert.False(Find("Thunder").GetComponent<AudioSource>().enabled);
+    }
+}

@@ -190,7 +190,7 @@ public static class Commands
                 break;
             case "scene":
                 SceneManager.LoadScene(t[1]);
-                Engine.Frames(1);
+                Engine.Frames(2);
                 Console.WriteLine("scene " + SceneManager.GetActiveScene().name);
                 break;
             default:
@@ -240,6 +240,28 @@ public static class Commands
         return null;
     }
 
+    /// <summary>
+    /// The object a "call" or "set" acts on: PATH and COMPONENT when they name an object and a
+    /// component class, else null for a static member of CLASS.
+    /// </summary>
+    private static GameObject Subject(List<string> t)
+    {
+        GameObject obj = Find(t[1]);
+        return obj != null && t.Count > 3 && (t[2] == "GameObject" || IsType(t[2])) ? obj : null;
+    }
+
+    private static bool IsType(string name)
+    {
+        try
+        {
+            return FindType(name) != null;
+        }
+        catch (ArgumentException)
+        {
+            return false;
+        }
+    }
+
     private static Type FindType(string name)
     {
         foreach (Assembly assembly in new[] { typeof(LevelManager).Assembly, typeof(Program).Assembly })
@@ -271,7 +293,7 @@ public static class Commands
 
     private static void Call(List<string> t)
     {
-        GameObject obj = Find(t[1]);
+        GameObject obj = Subject(t);
         object target = obj != null ? Target(obj, t[2]) : null;
         Type type = target != null ? target.GetType() : FindType(t[1]);
         string name = t[obj != null ? 3 : 2];
@@ -299,7 +321,7 @@ public static class Commands
 
     private static void Set(List<string> t)
     {
-        GameObject obj = Find(t[1]);
+        GameObject obj = Subject(t);
         object target = obj != null ? Target(obj, t[2]) : null;
         Type type = target != null ? target.GetType() : FindType(t[1]);
         string name = t[obj != null ? 3 : 2];
@@ -382,7 +404,8 @@ public static class Commands
                 seen.Add(what);
             }
         }
-        Console.WriteLine(new string(' ', depth * 2) + obj.name + (obj.activeInHierarchy ? "" : " (inactive)") + (seen.Count > 0 ? ": " + string.Join(" | ", seen) : ""));
+        Vector3 scale = obj.transform.localScale;
+        Console.WriteLine(new string(' ', depth * 2) + obj.name + (obj.activeInHierarchy ? "" : " (inactive)") + (scale != Vector3.one ? " scale " + scale : "") + (seen.Count > 0 ? ": " + string.Join(" | ", seen) : ""));
         foreach (Transform child in obj.transform)
         {
             Show(child.gameObject, depth + 1, false);

@@ -60,6 +60,7 @@ public class GoogleMediationController : MonoBehaviour
 
         // Initialize the Google Mobile Ads SDK.
         MobileAds.Initialize(appId);
+        LoadMultipleRewardedAds();
     }
 
     /// <summary>

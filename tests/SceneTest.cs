@@ -35,6 +35,7 @@ public abstract class SceneTest : EngineTest, IDisposable
         SocialController.serverHits = SocialController.completedHits = 0;
         InitScript.otherData.Clear();
         InitScript.buttonPressed = false;
+        InitScript.crossPromo_PackageID = "";
         UnityRemoteData.sp_active = UnityRemoteData.sp1_active = UnityRemoteData.sp2_active = UnityRemoteData.sp3_active = false;
         Scenes.Register();
     }

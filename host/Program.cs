@@ -383,6 +383,10 @@ public static class Commands
         {
             return ((UnityEngine.Object)value).name;
         }
+        if (value is System.Collections.IEnumerable && !(value is string))
+        {
+            return string.Join(Environment.NewLine, ((System.Collections.IEnumerable)value).Cast<object>().Select(Text));
+        }
         return value.ToString();
     }
 
@@ -405,7 +409,7 @@ public static class Commands
             }
         }
         Vector3 scale = obj.transform.localScale;
-        Console.WriteLine(new string(' ', depth * 2) + obj.name + (obj.activeInHierarchy ? "" : " (inactive)") + (scale != Vector3.one ? " scale " + scale : "") + (seen.Count > 0 ? ": " + string.Join(" | ", seen) : ""));
+        Console.WriteLine(new string(' ', depth * 2) + obj.name + (obj.activeInHierarchy ? "" : " (inactive)") + (scale != Vector3.one ? " scale " + scale : "") + (obj.transform.localPosition != Vector3.zero ? " at " + obj.transform.localPosition : "") + (seen.Count > 0 ? ": " + string.Join(" | ", seen) : ""));
         foreach (Transform child in obj.transform)
         {
             Show(child.gameObject, depth + 1, false);

@@ -163,6 +163,22 @@ namespace Parse
             return (T)Convert.ChangeType(value, typeof(T));
         }
 
+        public override string ToString()
+        {
+            return ClassName + " " + ObjectId + " {" + string.Join(", ", fields.Select(f => f.Key + "=" + Show(f.Value))) + "}";
+        }
+
+        private static string Show(object value)
+        {
+            ParseObject pointed = value as ParseObject;
+            if (pointed != null)
+            {
+                return pointed.ClassName + " " + pointed.ObjectId;
+            }
+            IEnumerable items = value is string ? null : value as IEnumerable;
+            return items == null ? "" + value : "{" + string.Join(", ", items.Cast<object>()) + "}";
+        }
+
         public static ParseQuery<ParseObject> GetQuery(string className)
         {
             return new ParseQuery<ParseObject>(className);
@@ -174,16 +190,18 @@ namespace Parse
             {
                 return ParseStore.Failed<bool>();
             }
-            if (ObjectId == null)
+            // As Parse does, a saved object sends only the keys changed since it was fetched.
+            Dictionary<string, object> row;
+            if (ObjectId == null || !ParseStore.Table(ClassName).TryGetValue(ObjectId, out row))
             {
-                ObjectId = ParseStore.NewId();
+                ObjectId = ObjectId ?? ParseStore.NewId();
+                row = ParseStore.Table(ClassName)[ObjectId] = new Dictionary<string, object>();
+                dirty.UnionWith(fields.Keys);
             }
-            Dictionary<string, object> row = new Dictionary<string, object>();
-            foreach (KeyValuePair<string, object> pair in fields)
+            foreach (string key in dirty)
             {
-                row[pair.Key] = Stored(pair.Value);
+                row[key] = Stored(fields[key]);
             }
-            ParseStore.Table(ClassName)[ObjectId] = row;
             dirty.Clear();
             return Task.FromResult(true);
         }

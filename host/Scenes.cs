@@ -295,7 +295,7 @@ public static class Scenes
         menus.crosspromo_Icon = menus.crossPromoButton.AddComponent<Image>();
         Text counters = Label(mapUI, "AdCounters");
         counters.gameObject.AddComponent<TestShowScript>().data = counters;
-        Label(mapUI, "Title", "Connect the spots").gameObject.AddComponent<NicerOutline>();
+        Term(mapUI, "Title", "Game title").gameObject.AddComponent<NicerOutline>();
         Text status = Term(mapUI, "ServerStatus", "");
         GameObject message = Obj("Message", mapUI);
         GameObject achievements = Obj("Achievements", mapUI);

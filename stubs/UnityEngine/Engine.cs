@@ -573,11 +573,6 @@ namespace UnityEngine
             {
                 return false;
             }
-            CustomYieldInstruction custom = routine.waitingOn as CustomYieldInstruction;
-            if (custom != null && custom.keepWaiting)
-            {
-                return false;
-            }
             Coroutine inner = routine.waitingOn as Coroutine;
             return inner == null || inner.done;
         }

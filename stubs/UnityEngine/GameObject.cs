@@ -287,11 +287,6 @@ namespace UnityEngine
             return Engine.StartCoroutine(this, routine);
         }
 
-        public void StopAllCoroutines()
-        {
-            Engine.StopCoroutines(this);
-        }
-
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
             Engine.InvokeRepeating(this, methodName, time, repeatRate);

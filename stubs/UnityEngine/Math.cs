@@ -120,7 +120,6 @@ namespace UnityEngine
         }
 
         public static Color white { get { return new Color(1, 1, 1, 1); } }
-        public static Color black { get { return new Color(0, 0, 0, 1); } }
 
         public static bool operator ==(Color a, Color b) { return a.r == b.r && a.g == b.g && a.b == b.b && a.a == b.a; }
         public static bool operator !=(Color a, Color b) { return !(a == b); }
@@ -175,12 +174,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        private static System.Random source = new System.Random();
-
-        public static void InitState(int seed)
-        {
-            source = new System.Random(seed);
-        }
+        private static readonly System.Random source = new System.Random();
 
         /// <summary>
         /// The upper bound is exclusive, as in Unity's integer overload.

@@ -70,7 +70,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public AudioClip lastPlayed;
-        public int plays;
 
         public void Play()
         {
@@ -82,7 +81,6 @@ namespace UnityEngine
             if (isActiveAndEnabled)
             {
                 lastPlayed = audioClip;
-                plays++;
             }
         }
     }
@@ -167,21 +165,6 @@ namespace UnityEngine
         public AnimationState this[string name]
         {
             get { return State(name); }
-        }
-
-        public bool isPlaying
-        {
-            get
-            {
-                foreach (AnimationState state in states.Values)
-                {
-                    if (state.playing)
-                    {
-                        return true;
-                    }
-                }
-                return false;
-            }
         }
 
         private AnimationState State(string name)

@@ -32,7 +32,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, Backspace, Tab, Return, Escape, Space, Menu
+        None, Escape
     }
 
     public static class Input

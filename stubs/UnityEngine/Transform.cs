@@ -31,11 +31,6 @@ namespace UnityEngine
 
         public void SetParent(Transform newParent)
         {
-            SetParent(newParent, true);
-        }
-
-        public void SetParent(Transform newParent, bool worldPositionStays)
-        {
             bool was = go.activeInHierarchy;
             if (parentTransform != null)
             {

@@ -47,6 +47,10 @@ public class SocialTests : SceneTest
 
         ParseObject user = Rows("_User").Single();
         Assert.Equal("Bob", user["displayname"]);
+        Assert.Equal("1002", ((System.Collections.Generic.Dictionary<string, string>)user["profile"])["facebookId"]);
+        Run("call CanvasGlobal GUIEvents Settings CanvasGlobal/SettingsMenu");
+        Assert.True(Shown("CanvasGlobal/SettingsMenu/Logout"));
+        Assert.Equal("ID: " + user.ObjectId, TextOf("CanvasGlobal/SettingsMenu/UserId"));
         ParseObject player = Rows("playerdata").Single();
         Assert.Equal("42", player["Gems_"]);
         Assert.Equal("3", player["Boost_5"]);

@@ -28,6 +28,7 @@ public abstract class SceneTest : EngineTest, IDisposable
         FB.nextAccount = null;
         ParseStore.Clear();
         MobileNativePopups.Close();
+        PlayGamesPlatform.Instance.SignOut();
         PlayGamesPlatform.signInSucceeds = true;
         RewardedAd.fills = false;
         UnityPurchasing.catalogue.Clear();

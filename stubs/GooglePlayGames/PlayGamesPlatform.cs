@@ -36,9 +36,12 @@ namespace GooglePlayGames
             get { return instance ?? (instance = new PlayGamesPlatform()); }
         }
 
+        /// <summary>
+        /// The platform is made once; later calls keep it, and its sign-in, as they are.
+        /// </summary>
         public static void InitializeInstance(PlayGamesClientConfiguration configuration)
         {
-            instance = new PlayGamesPlatform();
+            instance = instance ?? new PlayGamesPlatform();
         }
 
         public static PlayGamesPlatform Activate()

@@ -5,8 +5,7 @@ namespace Kochava
 {
     public enum EventType
     {
-        Achievement, AddToCart, AddToWishList, CheckoutStart, LevelComplete, Purchase, Rating,
-        RegistrationComplete, Search, TutorialComplete, View
+        Purchase
     }
 
     public class Event

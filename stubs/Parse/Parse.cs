@@ -15,7 +15,7 @@ namespace Parse
     {
         public enum ErrorCode
         {
-            OtherCause = -1, ConnectionFailed = 100, ObjectNotFound = 101
+            ConnectionFailed = 100
         }
 
         public ErrorCode Code { get; private set; }
@@ -35,11 +35,11 @@ namespace Parse
             public string Server { get; set; }
         }
 
-        public static Configuration CurrentConfiguration { get; private set; }
-
+        /// <summary>
+        /// The store is in memory, so there is no server to point at.
+        /// </summary>
         public static void Initialize(Configuration configuration)
         {
-            CurrentConfiguration = configuration;
         }
     }
 

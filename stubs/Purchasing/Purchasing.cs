@@ -9,22 +9,22 @@ namespace UnityEngine.Purchasing
 {
     public enum ProductType
     {
-        Consumable, NonConsumable, Subscription
+        Consumable
     }
 
     public enum InitializationFailureReason
     {
-        PurchasingUnavailable, NoProductsAvailable, AppNotKnown
+        PurchasingUnavailable, NoProductsAvailable
     }
 
     public enum PurchaseFailureReason
     {
-        PurchasingUnavailable, ProductUnavailable, PaymentDeclined, UserCancelled, Unknown
+        PaymentDeclined
     }
 
     public enum PurchaseProcessingResult
     {
-        Complete, Pending
+        Complete
     }
 
     public class ProductMetadata

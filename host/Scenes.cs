@@ -160,7 +160,7 @@ public static class Scenes
     private static GemProduct[] GemProducts()
     {
         int[] counts = { 100, 250, 600, 300, 500, 800, 1000, 300, 500, 800, 1000 };
-        float[] prices = { 0.99f, 1.99f, 4.99f, 2.99f, 4.99f, 6.99f, 9.99f, 9.99f, 14.99f, 19.99f, 29.99f };
+        float[] prices = { 0.99f, 1.99f, 4.99f, 9.99f, 14.99f, 19.99f, 29.99f, 2.99f, 4.99f, 6.99f, 9.99f };
         GemProduct[] products = new GemProduct[counts.Length];
         for (int i = 0; i < counts.Length; i++)
         {
@@ -424,6 +424,10 @@ public static class Scenes
         Obj("Free", corners).AddComponent<FreeModifier>().Radius = new Vector4(4, 8, 12, 16);
         Obj("Uniform", corners).AddComponent<UniformModifier>().Radius = 8;
         Obj("OnlyOneEdge", corners).AddComponent<OnlyOneEdgeModifier>().Radius = 10;
+        foreach (Transform corner in corners.transform)
+        {
+            ((RectTransform)corner).sizeDelta = new Vector2(200, 80);
+        }
     }
 
     private static SpecialPackRef PackRef(GameObject parent, string name)

@@ -7,11 +7,12 @@ public class InfiniteLifeTimer : MonoBehaviour
 {
     public static InfiniteLifeTimer Instance;
     public bool isInfinite_Life;
-    private float endTime;
+    private static float endTime;
 
     void Awake()
     {
         Instance = this;
+        isInfinite_Life = Time.unscaledTime < endTime;
     }
 
     void Update()

@@ -247,6 +247,7 @@ public class SocialController : MonoBehaviour {
 				}
 				ConnectionFailedToParse ();
 			} else {
+				completedHits = 0;
 				getDataFromUser (); 
 				// The FB user id is stored only once. InitUserData compares this saved id with the
 				// current token so it can tell a different account from the one that is returning.

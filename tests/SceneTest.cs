@@ -35,6 +35,7 @@ public abstract class SceneTest : EngineTest, IDisposable
         SocialController.FriendsMapData.Clear();
         SocialController.serverHits = SocialController.completedHits = 0;
         InitScript.otherData.Clear();
+        InfiniteLifeTimer.Instance?.OnInfiniteLife(0);
         InitScript.buttonPressed = false;
         InitScript.crossPromo_PackageID = "";
         UnityRemoteData.sp_active = UnityRemoteData.sp1_active = UnityRemoteData.sp2_active = UnityRemoteData.sp3_active = false;

@@ -31,11 +31,12 @@ public class ShopTests : SceneTest
     }
 
     [Fact]
-    public void TheLifeShopStaysClosedDuringInfiniteLife()
+    public void TheLifeShopStaysClosedDuringInfiniteLifeAcrossALevel()
     {
         PlayerPrefs.SetInt("Lifes", 1);
         Start();
-        Run("call InfiniteLifeTimer InfiniteLifeTimer OnInfiniteLife 1", "call CanvasGlobal GUIEvents LifeShopMap");
+        Run("call InfiniteLifeTimer InfiniteLifeTimer OnInfiniteLife 1", "call CanvasGlobal GUIEvents Play", "frames 2", "scene map",
+            "call CanvasGlobal GUIEvents LifeShopMap");
         Assert.False(Shown("CanvasGlobal/LiveShop"));
         Engine.Wait(60.1f);
         Run("call CanvasGlobal GUIEvents LifeShopMap");

@@ -73,12 +73,15 @@ public class SocialTests : SceneTest
     }
 
     [Fact]
-    public void ManyLevelsAreSentInBatchesOfAHundred()
+    public void ManyLevelsAreSentInBatchesOfAHundredForEachAccount()
     {
         Start();
+        SaveProgress(230);
+        Login("1001 Ann");
+        Logout();
         SaveProgress(150);
         Login("1002 Bob");
-        Assert.Equal(149, Rows("FBUserScore").Length);
+        Assert.Equal(149, Rows("FBUserScore").Count(r => (string)r["fbID"] == "1002"));
         Assert.False(UserUpdatedData.levelsUpdateding);
         Assert.False(Shown("CanvasGlobal/Loading"));
     }

@@ -12,6 +12,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using UnityEngine.UI.ProceduralImage;
 
 /// <summary>
 /// Does Unity's part: builds the scenes, then reads one command a line from standard input and
@@ -353,6 +354,16 @@ public static class Commands
     {
         CultureInfo culture = CultureInfo.InvariantCulture;
         float[] n = type.IsValueType && text.Contains(",") ? text.Split(',').Select(s => float.Parse(s, culture)).ToArray() : null;
+        if (type.IsArray)
+        {
+            string[] parts = text.Split(',');
+            Array array = Array.CreateInstance(type.GetElementType(), parts.Length);
+            for (int i = 0; i < parts.Length; i++)
+            {
+                array.SetValue(Parse(parts[i], type.GetElementType()), i);
+            }
+            return array;
+        }
         if (type == typeof(string)) return text;
         if (type == typeof(int)) return int.Parse(text, culture);
         if (type == typeof(float)) return float.Parse(text, culture);
@@ -436,6 +447,17 @@ public static class Commands
         }
         if (part is ParticleSystem) return "Particles played " + ((ParticleSystem)part).plays;
         if (part is Animator && ((Animator)part).state != null) return "Animator " + ((Animator)part).state;
+        if (part is Animation && ((Animation)part).clip != null)
+        {
+            AnimationState state = ((Animation)part)[((Animation)part).clip.name];
+            return "Animation " + state.name + " time " + Text(state.time) + " speed " + Text(state.speed);
+        }
+        if (part is ProceduralImageModifier)
+        {
+            Rect rect = ((RectTransform)part.transform).rect;
+            ModifierID id = (ModifierID)Attribute.GetCustomAttribute(part.GetType(), typeof(ModifierID));
+            return "Modifier \"" + id.Name + "\" " + new ProceduralImageMaterialInfo(rect.width, rect.height, 1, ((ProceduralImageModifier)part).CalculateRadius(rect), 0);
+        }
         return null;
     }
 }

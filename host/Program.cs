@@ -101,7 +101,6 @@ public static class Commands
 
     private static void Execute(List<string> t)
     {
-        string rest = t.Count > 1 ? string.Join(" ", t.Skip(1)) : "";
         switch (t[0])
         {
             case "frames":
@@ -195,7 +194,7 @@ public static class Commands
                 Console.WriteLine("scene " + SceneManager.GetActiveScene().name);
                 break;
             default:
-                throw new ArgumentException("unknown command " + t[0] + (rest.Length > 0 ? "" : ""));
+                throw new ArgumentException("unknown command " + t[0]);
         }
     }
 

@@ -147,7 +147,6 @@ public class InitScript : MonoBehaviour
     /// </summary>
     public void ShowRewardedAds(RV_Menus menu)
     {
-        GameAnalytics.TrackData("RewardedAd_" + menu);
         GoogleMediationController.Instance.RV_Menus.ShowRewardedAd(() =>
         {
             if (currentReward == RewardedAdsType.GetGems)

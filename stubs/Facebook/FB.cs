@@ -31,11 +31,6 @@ namespace Facebook.Unity
 
     public interface ILoginResult : IResult
     {
-        AccessToken AccessToken { get; }
-    }
-
-    public interface IShareResult : IResult
-    {
     }
 
     public class AccessToken
@@ -46,13 +41,12 @@ namespace Facebook.Unity
         public string TokenString { get; internal set; }
     }
 
-    internal class Result : IGraphResult, ILoginResult, IShareResult
+    internal class Result : IGraphResult, ILoginResult
     {
         public string Error { get; set; }
         public bool Cancelled { get; set; }
         public string RawResult { get; set; }
         public Texture2D Texture { get; set; }
-        public AccessToken AccessToken { get; set; }
     }
 
     /// <summary>
@@ -99,14 +93,11 @@ namespace Facebook.Unity
             else if (nextAccount == null)
             {
                 result.Cancelled = true;
-                result.RawResult = "{\"cancelled\":true}";
             }
             else
             {
                 account = nextAccount;
                 AccessToken.CurrentAccessToken = new AccessToken { UserId = account.id, TokenString = "token-" + account.id };
-                result.AccessToken = AccessToken.CurrentAccessToken;
-                result.RawResult = JsonSerializer.Serialize(new Dictionary<string, object> { { "user_id", account.id }, { "access_token", AccessToken.CurrentAccessToken.TokenString } });
                 Debug.Log("Facebook: logged in as " + account.firstName + " (" + account.id + ")");
             }
             callback(result);
@@ -144,7 +135,7 @@ namespace Facebook.Unity
                 {
                     data.Add(new Dictionary<string, string> { { "name", friend.Value }, { "id", friend.Key } });
                 }
-                result.RawResult = JsonSerializer.Serialize(new Dictionary<string, object> { { "data", data }, { "summary", new Dictionary<string, int> { { "total_count", data.Count } } } });
+                result.RawResult = JsonSerializer.Serialize(new Dictionary<string, object> { { "data", data } });
             }
             else if (path.EndsWith("/picture"))
             {
@@ -159,13 +150,9 @@ namespace Facebook.Unity
             callback(result);
         }
 
-        public static void ShareLink(Uri contentURL, string contentTitle = "", string contentDescription = "", Uri photoURL = null, FacebookDelegate<IShareResult> callback = null)
+        public static void ShareLink(Uri contentURL, string contentTitle = "", string contentDescription = "", Uri photoURL = null)
         {
             Debug.Log("Facebook: share " + contentURL + " \"" + contentTitle + "\"");
-            if (callback != null)
-            {
-                callback(new Result { RawResult = "{\"posted\":true}" });
-            }
         }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Google Mobile Ads SDK (an ad service): a rewarded ad loads when ads fill (the
-// host's `ads on`) and the device is online; showing it earns its reward and closes it.
+// host's `ads on`) and the device is online; showing it earns its reward.
 using System;
 using UnityEngine;
 
@@ -30,8 +30,6 @@ namespace GoogleMobileAds.Api
 
     public class Reward : EventArgs
     {
-        public string Type;
-        public double Amount;
     }
 
     public class InterstitialAd
@@ -48,7 +46,6 @@ namespace GoogleMobileAds.Api
         private bool loaded;
 
         public event EventHandler<Reward> OnUserEarnedReward;
-        public event EventHandler<EventArgs> OnAdClosed;
 
         public RewardedAd(string adUnitId)
         {
@@ -76,11 +73,7 @@ namespace GoogleMobileAds.Api
             Debug.Log("Mobile Ads: rewarded ad " + adUnitId + " shown");
             if (OnUserEarnedReward != null)
             {
-                OnUserEarnedReward(this, new Reward { Type = "reward", Amount = 1 });
-            }
-            if (OnAdClosed != null)
-            {
-                OnAdClosed(this, EventArgs.Empty);
+                OnUserEarnedReward(this, new Reward());
             }
         }
     }

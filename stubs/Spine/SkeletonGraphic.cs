@@ -8,7 +8,6 @@ namespace Spine
     public class TrackEntry
     {
         public string animation;
-        public bool loop;
     }
 
     public class AnimationState
@@ -17,7 +16,7 @@ namespace Spine
 
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
-            TrackEntry entry = new TrackEntry { animation = animationName, loop = loop };
+            TrackEntry entry = new TrackEntry { animation = animationName };
             tracks[trackIndex] = entry;
             return entry;
         }

@@ -8,7 +8,7 @@ public class iTween : MonoBehaviour
 {
     public enum EaseType
     {
-        linear, easeInQuad, easeOutQuad, easeInOutQuad, easeInBack, easeOutBack
+        linear, easeInBack
     }
 
     private Vector3 from;
@@ -34,7 +34,7 @@ public class iTween : MonoBehaviour
         tween.from = scale;
         tween.to = new Vector3(Number(args, "x", scale.x), Number(args, "y", scale.y), Number(args, "z", scale.z));
         tween.duration = Number(args, "time", 1);
-        tween.ease = args.ContainsKey("easeType") ? (EaseType)args["easeType"] : EaseType.easeOutQuad;
+        tween.ease = args.ContainsKey("easeType") ? (EaseType)args["easeType"] : EaseType.linear;
     }
 
     private static float Number(Hashtable args, string key, float otherwise)
@@ -59,11 +59,7 @@ public class iTween : MonoBehaviour
         const float back = 1.70158f;
         switch (ease)
         {
-            case EaseType.easeInQuad: return t * t;
-            case EaseType.easeOutQuad: return t * (2 - t);
-            case EaseType.easeInOutQuad: return t < 0.5f ? 2 * t * t : -1 + (4 - 2 * t) * t;
             case EaseType.easeInBack: return t * t * ((back + 1) * t - back);
-            case EaseType.easeOutBack: t -= 1; return t * t * ((back + 1) * t + back) + 1;
             default: return t;
         }
     }

@@ -15,11 +15,6 @@ namespace UnityEngine.UI
     {
         private List<UIVertex> stream = new List<UIVertex>();
 
-        public int currentVertCount
-        {
-            get { return stream.Count; }
-        }
-
         public void GetUIVertexStream(List<UIVertex> output)
         {
             output.Clear();

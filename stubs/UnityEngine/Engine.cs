@@ -202,7 +202,7 @@ namespace UnityEngine
             Action build;
             if (!scenes.TryGetValue(name, out build))
             {
-                Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
+                Debug.LogError("No scene " + name + " to load");
                 return;
             }
             foreach (GameObject root in roots.ToArray())
@@ -410,7 +410,7 @@ namespace UnityEngine
             GameObject gameObject = obj is Component ? ((Component)obj).gameObject : obj as GameObject;
             if (gameObject == null || gameObject.transform.parent != null)
             {
-                Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
+                Debug.LogWarning("Not kept across loads: not a root object");
                 return;
             }
             gameObject.keepOnLoad = true;
@@ -542,7 +542,7 @@ namespace UnityEngine
             coroutine.stack.Push(routine);
             if (!owner.go.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+                Debug.LogError("No coroutine on " + owner.name + ": it is inactive");
                 coroutine.done = true;
                 return coroutine;
             }

@@ -198,7 +198,7 @@ namespace UnityEngine
             AnimationState state = State(animation);
             if (state == null)
             {
-                Debug.LogWarning("The animation state " + animation + " could not be played because it couldn't be found!");
+                Debug.LogWarning("No animation " + animation + " to play");
                 return false;
             }
             foreach (AnimationState other in states.Values)

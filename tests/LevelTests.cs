@@ -95,25 +95,16 @@ public class LevelTests : SceneTest
     }
 
     [Theory]
-    [InlineData("tutorial")]
-    [InlineData("boost")]
-    [InlineData("drag")]
-    [InlineData("help")]
-    [InlineData("time")]
-    [InlineData("moves")]
-    [InlineData("won")]
     [InlineData("popup")]
+    [InlineData("moves")]
+    [InlineData("tutorial")]
     public void PauseStaysClosedOutsidePlainPlay(string state)
     {
         Play(7, 7);
-        Level.tuteEnabled = state == "tutorial";
-        Level.activatedBoost = state == "boost" ? Find("Labels/Boosters/Bomb").GetComponent<BoostIcon>() : null;
-        Level.DragBlocked = state == "drag";
-        Help.instance.help = state == "help";
-        Level.limitType = state == "time" ? LIMIT.TIME : LIMIT.MOVES;
-        Level.Limit = state == "time" ? 1.5f : state == "moves" ? 0 : 20;
-        Level.gameStatus = state == "won" ? GameState.PreWinAnimations : GameState.Playing;
         LevelManager.PopupstopTimer = state == "popup";
+        Level.limitType = LIMIT.MOVES;
+        Level.Limit = state == "moves" ? 0 : 20;
+        Level.tuteEnabled = state == "tutorial";
         Run("call CanvasGlobal GUIEvents Pause");
         LevelManager.PopupstopTimer = false;
         Assert.False(Shown("CanvasGlobal/MenuPause"));

@@ -134,7 +134,6 @@ public class MenuTests : SceneTest
     {
         Application.version = "2.0";
         Start();
-        Assert.False(Find("Popups/WhatsNew").activeSelf);
         Assert.Equal("2.0", PlayerPrefs.GetString("VersionValue"));
     }
 

@@ -1,3 +1,4 @@
+using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
@@ -138,22 +139,24 @@ public class ShopTests : SceneTest
     [Fact]
     public void AFreeRewardNeedsTheNetworkAndAReadyAd()
     {
+        RewardedAd.fills = true;
         Start();
         Application.internetReachability = NetworkReachability.NotReachable;
         Run("call CanvasGlobal GUIEvents FreeReward MapPage", "call CanvasGlobal GUIEvents FreeReward MapPage");
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(Log, "Toast: No Internet Access"));
         Engine.Wait(1.1f);
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-        Run("ads on", "call CanvasGlobal GUIEvents FreeReward MapPage");
-        Assert.Contains("Toast: Ads not available", Log);
-        Assert.False(Shown("CanvasGlobal/Reward"));
-
-        Engine.Wait(1.1f);
         Run("call CanvasGlobal GUIEvents FreeReward MapPage");
         Assert.Equal(2, PlayerPrefs.GetInt("Gems"));
         Assert.True(Shown("CanvasGlobal/Reward"));
         Assert.Equal("gem", Find("CanvasGlobal/Reward/Icon").GetComponent<Image>().sprite.name);
         Assert.Equal("You got 2 free gems", TextOf("CanvasGlobal/Reward/Info"));
+
+        Run("call CanvasGlobal GUIEvents FreeReward MapPage");
+        Assert.Contains("Toast: Ads not available", Log);
+        Engine.Wait(1.1f);
+        Run("call CanvasGlobal GUIEvents FreeReward MapPage");
+        Assert.Equal(4, PlayerPrefs.GetInt("Gems"));
     }
 
     [Fact]
@@ -181,29 +184,29 @@ public class ShopTests : SceneTest
     public void TheRewardBoxGivesItsRewardClosesAndIsWholeAgain()
     {
         Start();
-        UnityRemoteData.sr_maxDiamonds = 5;
+        UnityRemoteData.sr_maxDiamonds = 1;
+        RemoteRewardMenu box = Find("CanvasGlobal/RemoteReward").GetComponent<RemoteRewardMenu>();
+        RewardsItem[] rewards = box.rewardTypes;
+        box.rewardTypes = new[] { rewards[0] };
         Run("call CanvasGlobal/RemoteReward GameObject SetActive true", "call CanvasGlobal/RemoteReward RemoteRewardMenu OnRewardClick",
             "call CanvasGlobal/RemoteReward RemoteRewardMenu OnRewardClick");
         Engine.Wait(1.6f);
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(Log, "SpecialRewardClaimed"));
         Assert.True(Shown("CanvasGlobal/RemoteReward/Panel/Reward"));
-        string count = TextOf("CanvasGlobal/RemoteReward/Panel/Reward/Count");
-        if (count == "30 min")
-        {
-            Assert.True(InfiniteLifeTimer.Instance.isInfinite_Life);
-        }
-        else
-        {
-            int gems = int.Parse(count.Substring(1));
-            Assert.InRange(gems, 1, 5);
-            Assert.Equal(gems, PlayerPrefs.GetInt("Gems"));
-        }
+        Assert.Equal("+1", TextOf("CanvasGlobal/RemoteReward/Panel/Reward/Count"));
+        Assert.Equal(1, PlayerPrefs.GetInt("Gems"));
         Engine.Wait(2.2f);
         Assert.False(Shown("CanvasGlobal/RemoteReward"));
         Run("call CanvasGlobal/RemoteReward GameObject SetActive true");
         Assert.Equal(Vector3.one, Find("CanvasGlobal/RemoteReward/Panel").transform.localScale);
         Assert.False(Shown("CanvasGlobal/RemoteReward/Panel/Reward"));
         Assert.Equal("idle", Find("CanvasGlobal/RemoteReward/Panel/Box").GetComponent<Spine.Unity.SkeletonGraphic>().AnimationState.tracks[0].animation);
+
+        box.rewardTypes = new[] { rewards[1] };
+        Run("call CanvasGlobal/RemoteReward RemoteRewardMenu OnRewardClick");
+        Engine.Wait(1.6f);
+        Assert.Equal("30 min", TextOf("CanvasGlobal/RemoteReward/Panel/Reward/Count"));
+        Assert.True(InfiniteLifeTimer.Instance.isInfinite_Life);
     }
 
     [Fact]

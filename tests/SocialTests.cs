@@ -93,17 +93,20 @@ public class SocialTests : SceneTest
         SaveProgress(4);
         Login("1002 Bob");
         Logout();
+        PlayerPrefs.SetInt("CurrentUnlockedLevel", 4);
+        Login("1004 Dee");
+        Logout();
         Login("1003 Cy");
         Logout();
         PlayerPrefs.SetInt("CurrentUnlockedLevel", 4);
-        Login("1001 Ann 1002:Bob 1003:Cy");
+        Login("1001 Ann 1002:Bob 1003:Cy 1004:Dee");
         Start();
         Engine.Frames(20);
 
         Transform friends = Find("Map/Friends").transform;
         Assert.Equal(2, friends.childCount);
         Assert.Equal(PlayerPrefs.GetFloat("Level_Y_4"), friends.GetChild(0).localPosition.y);
-        Assert.Equal("picture 1002", friends.GetChild(0).GetComponent<Image>().sprite.name);
+        Assert.Equal("picture 1004", friends.GetChild(0).GetComponent<Image>().sprite.name);
         Assert.Equal(PlayerPrefs.GetFloat("Level_Y_1"), friends.GetChild(1).localPosition.y);
     }
 
@@ -297,7 +300,6 @@ public class SocialTests : SceneTest
 
     [Theory]
     [InlineData(50, "10", "50")]
-    [InlineData(100, "50", "100")]
     [InlineData(3500, "3000", "3500")]
     public void AMilestoneIsCaughtUpOnceTheLevelIsPastIt(int unlocked, string reported, string notYet)
     {

@@ -15,7 +15,7 @@ using UnityEngine.UI;
 public class SocialController : MonoBehaviour {
 
 	public static SocialController Instance;
-    public List<object> Friends;
+    public List<object> Friends = new List<object> ();
     public GameObject friendAvatar_;
 	public GameObject mapFriendsParent;
 	public static Dictionary<int, FriendsOnMap> FriendsMapData = new Dictionary<int, FriendsOnMap>();
@@ -174,9 +174,9 @@ public class SocialController : MonoBehaviour {
 	}
 	void ConnectionFailedToParse()
 	{
-		// The logout and alert happen only during a first-login sync. After that a failed request
-		// leaves the session logged in.
-		if (PlayerPrefs.GetInt ("OnfirstLogin") == 0) {
+		// The logout and alert happen only during a first-login sync, and once. After that a
+		// failed request leaves the session logged in.
+		if (PlayerPrefs.GetInt ("OnfirstLogin") == 0 && FB.IsLoggedIn) {
 			FacebookManager.THIS.ClearFriends ();
 			FB.LogOut ();
 			ParseUser.LogOutAsync ();
@@ -231,19 +231,19 @@ public class SocialController : MonoBehaviour {
 		{
 			var aToken = AccessToken.CurrentAccessToken;
 			var loginTask= ParseFacebookUtils.LogInAsync(aToken.UserId,aToken.TokenString,DateTime.Now);
-			// The loop also exits when the network drops, leaving the task unfinished; in that
-			// case IsFaulted and IsCanceled are both false, so the success branch runs.
+			// The loop also exits when the network drops, leaving the task unfinished; that is
+			// handled as a failure.
 			while(!loginTask.IsCompleted && Application.internetReachability != NetworkReachability.NotReachable){
 				yield return null;
 			}
-			if (loginTask.IsFaulted || loginTask.IsCanceled) {
+			if (loginTask.IsFaulted || loginTask.IsCanceled || !loginTask.IsCompleted) {
 				Debug.Log (" FB Login Failed");
-				// loginTask.Exception is null when the task was canceled rather than faulted, and
-				// every inner exception is cast to ParseException.
-				foreach (Exception error in loginTask.Exception.InnerExceptions) {
-					ParseException parseException = (ParseException)error;
-					Debug.Log ("ParseLogin: Erroe Message " + parseException.Message);
-					Debug.Log ("ParseLogin: Erroe code " + parseException.Code);
+				// loginTask.Exception is null when the task was canceled or is unfinished, and only
+				// a ParseException has a code.
+				foreach (Exception error in loginTask.Exception?.InnerExceptions ?? Enumerable.Empty<Exception> ()) {
+					ParseException parseException = error as ParseException;
+					Debug.Log ("ParseLogin: Erroe Message " + error.Message);
+					Debug.Log ("ParseLogin: Erroe code " + parseException?.Code);
 				}
 				ConnectionFailedToParse ();
 			} else {
@@ -349,7 +349,7 @@ public class SocialController : MonoBehaviour {
 			{
 				yield return null;
 			}
-			if (submitscore.IsCompleted && Application.internetReachability != NetworkReachability.NotReachable)
+			if (submitscore.IsCompletedSuccessfully && Application.internetReachability != NetworkReachability.NotReachable)
 			{
 				ParseQuery<ParseObject> data_ = ParseObject.GetQuery ("levelsReward")
 					.WhereEqualTo ("userid", ParseUser.CurrentUser);
@@ -373,7 +373,7 @@ public class SocialController : MonoBehaviour {
 					yield return null;
 				}
 
-				if (submitdata_.IsCompleted) {
+				if (submitdata_.IsCompletedSuccessfully) {
 					Instance.serverLoadingStatus.GetComponent<Localize> ().SetTerm ("Savinggamedata");
 					InitUserData ();
 				} else if (submitdata_.IsCanceled || submitdata_.IsFaulted) {
@@ -419,9 +419,10 @@ public class SocialController : MonoBehaviour {
 	{
 
 		// Server data is merged only on the first login after a logout or a fresh install. The
-		// flag is then set so later sessions keep their local values. On any other path the
-		// failure handler runs, and it does nothing once the flag is 1.
-		if (PlayerPrefs.GetInt ("OnfirstLogin") == 0 && Application.internetReachability != NetworkReachability.NotReachable) {
+		// flag is then set so later sessions keep their local values. A fetch that failed before
+		// this has already logged the session out, so nothing is merged. On any other path the
+		// failure handler runs, and it does nothing once the flag is 1 or the session is out.
+		if (PlayerPrefs.GetInt ("OnfirstLogin") == 0 && Application.internetReachability != NetworkReachability.NotReachable && FB.IsLoggedIn) {
 			UserUpdatedData.Instance.GetBoosterdataFromServer (UserData.boosters, UserData.leveRewards, UserData.otherdata_Server);
 			UserUpdatedData.Instance.GetLeveldataFromServer (UserData.levelStars, UserData.levelScores);
 			PlayerPrefs.SetInt ("OnfirstLogin",1);
@@ -742,7 +743,7 @@ public class SocialController : MonoBehaviour {
 				yield return null;
 			}
 			if (submitscore.IsCompleted) {
-                PlayerPrefs.SetInt("LevelParseStatus_" + level, 1);
+                PlayerPrefs.SetInt("LevelParseStatus_" + level, submitscore.IsCompletedSuccessfully ? 1 : 0);
                 completedHits++;
                 UserUpdatedData.Instance.SendSplitData(completedHits);
             }
@@ -800,7 +801,7 @@ public class SocialController : MonoBehaviour {
         {
             yield return null;
         }
-        if (submitscore.IsCompleted) {
+        if (submitscore.IsCompletedSuccessfully) {
 		        PlayerPrefs.SetInt ("LevelParseStatus_" + level, 1);
             }
         }
@@ -846,7 +847,7 @@ public class SocialController : MonoBehaviour {
 		{
 			yield return null;
 		}
-		if (submitscore.IsCompleted) {
+		if (submitscore.IsCompletedSuccessfully) {
 			ParseQuery<ParseObject> data_ = ParseObject.GetQuery ("levelsReward")
 				.WhereEqualTo ("userid", ParseUser.CurrentUser);
 
@@ -866,7 +867,7 @@ public class SocialController : MonoBehaviour {
 			{
 				yield return null;
 			}
-			if (submitdata_.IsCompleted) {
+			if (submitdata_.IsCompletedSuccessfully) {
 				UserUpdatedData.Instance.UpdateDataOnFbLogin ();
 			} else if (submitdata_.IsFaulted || submitdata_.IsCanceled) {
 				ConnectionFailedToParse ();
@@ -909,7 +910,7 @@ public class SocialController : MonoBehaviour {
 		{
 			yield return null;
 		}
-		if (levelStarsTask.IsCompleted) {
+		if (levelStarsTask.IsCompletedSuccessfully) {
 			Instance.serverLoadingStatus.GetComponent<Localize>().SetTerm("levelsdata");
 		}else if(levelStarsTask.IsCanceled || levelStarsTask.IsFaulted){
 			ConnectionFailedToParse ();

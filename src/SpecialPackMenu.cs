@@ -168,7 +168,7 @@ public class SpecialPackMenu : MonoBehaviour
         InitScript.product = BuyProductType.GEMS;
         InitScript.purchasePriceValue = LevelManager.Instance.gemsProducts[packID_number].price;
 
-        if (UnityInAppsIntegration.THIS != null && !UnityInAppsIntegration.THIS.IsInitialized())
+        if (UnityInAppsIntegration.THIS == null || !UnityInAppsIntegration.THIS.IsInitialized())
         {
             return;
         }
@@ -197,7 +197,7 @@ public class SpecialPackMenu : MonoBehaviour
         InitScript.waitedPurchaseGems = InitScript.Instance.packsValues[3].Gems;
         InitScript.product = BuyProductType.GEMS;
 
-        if (UnityInAppsIntegration.THIS != null && !UnityInAppsIntegration.THIS.IsInitialized())
+        if (UnityInAppsIntegration.THIS == null || !UnityInAppsIntegration.THIS.IsInitialized())
         {
             return;
         }

@@ -7,7 +7,8 @@ public class ThunderEffect : MonoBehaviour
     void OnEnable()
     {
         // Called by name, so renaming StartThander silently stops it. Fires after 2 s, then every
-        // 2 s.
+        // 2 s. A timer left from an earlier enable is cancelled first.
+        this.CancelInvoke("StartThander");
         this.InvokeRepeating("StartThander", 2f, 2f);
     }
 

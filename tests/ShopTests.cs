@@ -121,6 +121,10 @@ public class ShopTests : SceneTest
         Run("call CanvasGlobal/SpecialBonusPack SpecialPackMenu BuyButtonRemoteClick");
         Assert.Equal(1000, InitScript.waitedPurchaseGems);
         Assert.Contains("purchase of pack4_full not paid", Log);
+
+        UnityInAppsIntegration.THIS = null;
+        Run("call CanvasGlobal/SpecialBonusPack SpecialPackMenu BuyButtonRemoteClick", "call CanvasGlobal/SpecialBonusPack SpecialPackMenu BuyButtonClick 1");
+        Assert.DoesNotContain("Error", Log);
     }
 
     [Fact]

@@ -137,6 +137,23 @@ public class SocialTests : SceneTest
         Assert.False(Shown("CanvasGlobal/Loading"));
     }
 
+    [Theory]
+    [InlineData("playerdata")]
+    [InlineData("FBUserScore")]
+    public void AServerRowThatCantBeReadEndsTheFirstLoginWithAnAlert(string className)
+    {
+        // A row from an older version, without the fields the game reads now.
+        Start();
+        ParseFacebookUtils.LogInAsync("1002", "token-1002", System.DateTime.Now);
+        ParseObject row = new ParseObject(className);
+        row["userid"] = ParseUser.CurrentUser;
+        row.SaveAsync();
+        Login("1002 Bob");
+        Assert.False(FB.IsLoggedIn);
+        Assert.Equal(1, Log.Split("Dialog: NETWORK !").Length - 1);
+        Assert.Equal(0, PlayerPrefs.GetInt("OnfirstLogin"));
+    }
+
     [Fact]
     public void ACancelledLoginLeavesTheLoadingOff()
     {
@@ -177,6 +194,8 @@ public class SocialTests : SceneTest
         Engine.Frames(3);
         Assert.Empty(Rows("FBUserScore"));
         Login("1002 Bob");
+        Run("net off", "call SocialController SocialController SendUserLevelData 5 800 2", "call SocialController SocialController SendUserLevelDatanWin 6 800 2", "frames 3", "net on");
+        Assert.Equal(0, PlayerPrefs.GetInt("LevelParseStatus_5") + PlayerPrefs.GetInt("LevelParseStatus_6"));
         Run("call SocialController SocialController SendUserLevelDatanWin 5 800 2");
         Engine.Frames(3);
         PlayerPrefs.SetInt("LevelParseStatus_5", 0);

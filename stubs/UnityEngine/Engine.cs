@@ -630,6 +630,11 @@ namespace UnityEngine
             invokes.Add(invoked);
         }
 
+        internal static void CancelInvoke(MonoBehaviour owner, string method)
+        {
+            invokes.RemoveAll(i => i.owner == (object)owner && i.method == method);
+        }
+
         /// <summary>
         /// Calls a message such as Awake or Update by name, private ones too, as Unity does. An
         /// exception is logged and the game goes on.

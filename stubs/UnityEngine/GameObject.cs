@@ -292,6 +292,11 @@ namespace UnityEngine
             Engine.InvokeRepeating(this, methodName, time, repeatRate);
         }
 
+        public void CancelInvoke(string methodName)
+        {
+            Engine.CancelInvoke(this, methodName);
+        }
+
         public static void print(object message)
         {
             Debug.Log(message);

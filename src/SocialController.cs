@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using System;
-using System.Threading.UnityTasks;
+using System.Threading.Tasks;
 using UnityEngine.SceneManagement;
 using Parse;
 using Facebook.Unity;

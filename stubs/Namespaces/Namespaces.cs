@@ -1,6 +1,6 @@
 // Stand-in for plug-ins whose namespaces the scripts import but whose members no script calls:
-// DOTween, Master Audio, Kakera, JsonFx, the ad plug-in's extras, Unity's event system, Play
-// Games saved games and Unity's task library. Each only has to exist.
+// DOTween, Master Audio, Kakera, JsonFx, the ad plug-in's extras, Unity's event system and Play
+// Games saved games. Each only has to exist.
 namespace DG.Tweening { }
 namespace DarkTonic.MasterAudio { }
 namespace Kakera { }
@@ -10,4 +10,3 @@ namespace UnityEngine.EventSystems { }
 namespace GooglePlayGames.BasicApi.SavedGame { }
 namespace GoogleMobileAds.Common { }
 namespace GoogleMobileAds.Mediation.AppLovin { }
-namespace System.Threading.UnityTasks { }

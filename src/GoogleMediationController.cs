@@ -53,13 +53,11 @@ public class GoogleMediationController : MonoBehaviour
 
     public void Start()
     {
-        // Initialize the Google Mobile Ads SDK.
-        string appId = ad_AppID;
         // Set before Initialize so the iOS app pauses while a full screen ad is displayed.
         MobileAds.SetiOSAppPauseOnBackground(true);
 
         // Initialize the Google Mobile Ads SDK.
-        MobileAds.Initialize(appId);
+        MobileAds.Initialize(ad_AppID);
         LoadMultipleRewardedAds();
     }
 

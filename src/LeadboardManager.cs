@@ -174,7 +174,7 @@ public class LeadboardManager : MonoBehaviour
     /// </summary>
     public void BoardData(string uname = "", string uscore = "", string fbUserId = "")
     {
-        GameObject temp = (GameObject)Instantiate(playerIconPrefab);
+        GameObject temp = Instantiate(playerIconPrefab);
         LeadboardObject levelEditorObject = temp.GetComponent<LeadboardObject>();
         
 
@@ -219,7 +219,7 @@ public class LeadboardManager : MonoBehaviour
 	/// </summary>
 	public void CreateUserOnBoard(int level)
     {
-        GameObject temp = (GameObject)Instantiate(playerIconPrefab);
+        GameObject temp = Instantiate(playerIconPrefab);
         LeadboardObject levelEditorObject = temp.GetComponent<LeadboardObject>();
 
         playerIconsList.Add(levelEditorObject);

@@ -43,7 +43,7 @@ public class LocalizationCallBack : MonoBehaviour
                     Data = LevelManager.Instance.star1.ToString();
                 break;
             case TypeofData.version:
-                Data = Application.version.ToString();
+                Data = Application.version;
                 break;
             case TypeofData.userID:
                 ParseUser parse_Id= ParseUser.CurrentUser;
@@ -51,7 +51,7 @@ public class LocalizationCallBack : MonoBehaviour
                 // otherwise the value stays empty.
                 if (FB.IsLoggedIn && parse_Id.IsAuthenticated && parse_Id.ObjectId != null)
                 {
-                    Data = parse_Id.ObjectId.ToString();
+                    Data = parse_Id.ObjectId;
                 }
                 break;
             case TypeofData.ContinueMoves:

@@ -62,11 +62,9 @@ public class RemoteRewardMenu : MonoBehaviour {
 	void RandomReward()
 	{
 
-        int num = 0;
-
         // The integer overload excludes the upper bound, so indexes run 0 to Length-1; needs at
         // least one entry.
-        num = UnityEngine.Random.Range (0,rewardTypes.Length) ;
+        int num = UnityEngine.Random.Range (0,rewardTypes.Length) ;
 
 
 

@@ -528,8 +528,6 @@ public class SocialController : MonoBehaviour {
 
 		var submitscore = scores.FindAsync().ContinueWith(t =>
 			{
-				var listData = t.Result;
-
 				foreach (ParseObject parseobject in t.Result.ToList())
 				{
 					// The unlocked level is written only when it is higher than the server value,
@@ -607,7 +605,6 @@ public class SocialController : MonoBehaviour {
 				// filled from the booster values read in getDataFromUser.
 				if (t.Result.ToList ().Count > 0)
 				{
-					var listData = t.Result;
 					foreach (ParseObject parseobject in t.Result.ToList())
 					{
 						if (key == "UserLevels_")
@@ -661,7 +658,6 @@ public class SocialController : MonoBehaviour {
 			{
 				if (t.Result.ToList().Count > 0)
 				{
-					var listData = t.Result;
 					foreach (ParseObject parseobject in t.Result.ToList())
 					{
 						parseobject [key] = value;
@@ -725,7 +721,7 @@ public class SocialController : MonoBehaviour {
 							if (score > oldscore) {
 								parseobject ["score"] = score;
 								parseobject ["stars"] = stars;
-								parseobject.SaveAsync ();;
+								parseobject.SaveAsync ();
 							}
 						}
 					} else {
@@ -809,7 +805,6 @@ public class SocialController : MonoBehaviour {
 
 	IEnumerator GetUserData()
 	{
-		ParseUser user = ParseUser.CurrentUser;
 		// boosters is replaced before the query, so it stays empty when the player has no
 		// playerdata row.
 		UserData.boosters = new Dictionary<string, string> ();
@@ -886,8 +881,6 @@ public class SocialController : MonoBehaviour {
 		var levelStarsTask = scores.FindAsync ().ContinueWith (t => {
 			UserData.levelStars.Clear ();
 			UserData.levelScores.Clear ();
-			var listData = t.Result;
-			int countResult = 0;
 			int recentLevel = 0;
 
 			foreach (ParseObject parseobject in t.Result.ToList ()) 
@@ -902,7 +895,6 @@ public class SocialController : MonoBehaviour {
 					UserData.levelScores.Add (int.Parse (parseobject ["level"].ToString ()), int.Parse (parseobject ["score"].ToString ()));
 				}
 				recentLevel = int.Parse (parseobject ["level"].ToString ());
-				countResult++;
 			}
 		});
 

@@ -221,18 +221,18 @@ public class UserUpdatedData : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// The number after Boost_ must equal the enum's integer value. The restore path casts it back
-	/// with (BoostType)int, so a mismatch restores a count into the wrong booster.
+	/// The number after Boost_ is the enum's integer value, which the restore path casts back with
+	/// (BoostType)int.
 	/// </summary>
 	public void SetBoosterdatatoServer(){
 		Dictionary <string, string> data = new Dictionary<string, string> () { 
-			{"Boost_" + 3, "" + PlayerPrefs.GetInt ("" + BoostType.Bomb)},
-			{"Boost_" + 5, "" + PlayerPrefs.GetInt ("" + BoostType.Shovel)},
-			{"Boost_" + 0, "" + PlayerPrefs.GetInt ("" + BoostType.ExtraMoves)}, 
-			{"Boost_" + 6, "" + PlayerPrefs.GetInt ("" + BoostType.Energy)},
-			{"Boost_" + 2, "" + PlayerPrefs.GetInt ("" + BoostType.ExtraTime)},
-			{"Boost_" + 4, "" + PlayerPrefs.GetInt ("" + BoostType.Colorful_bomb)},
-			{"Boost_" + 1, "" + PlayerPrefs.GetInt ("" + BoostType.Stripes)},
+			{"Boost_" + (int)BoostType.Bomb, "" + PlayerPrefs.GetInt ("" + BoostType.Bomb)},
+			{"Boost_" + (int)BoostType.Shovel, "" + PlayerPrefs.GetInt ("" + BoostType.Shovel)},
+			{"Boost_" + (int)BoostType.ExtraMoves, "" + PlayerPrefs.GetInt ("" + BoostType.ExtraMoves)}, 
+			{"Boost_" + (int)BoostType.Energy, "" + PlayerPrefs.GetInt ("" + BoostType.Energy)},
+			{"Boost_" + (int)BoostType.ExtraTime, "" + PlayerPrefs.GetInt ("" + BoostType.ExtraTime)},
+			{"Boost_" + (int)BoostType.Colorful_bomb, "" + PlayerPrefs.GetInt ("" + BoostType.Colorful_bomb)},
+			{"Boost_" + (int)BoostType.Stripes, "" + PlayerPrefs.GetInt ("" + BoostType.Stripes)},
 			{"Gems_", "" + PlayerPrefs.GetInt ("Gems")}, 
 			{"Lifes_", "" + PlayerPrefs.GetInt ("Lifes")}, 
 			{"Tickets_", "" + PlayerPrefs.GetInt ("Tickets")}, 

@@ -61,11 +61,6 @@ namespace UnityEngine
             return (T)Engine.Copy(original);
         }
 
-        public static Object Instantiate(Object original)
-        {
-            return Engine.Copy(original);
-        }
-
         public static void Destroy(Object obj)
         {
             Engine.Destroy(obj);

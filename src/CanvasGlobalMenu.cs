@@ -93,11 +93,11 @@ public class CanvasGlobalMenu : MonoBehaviour
 
     }
 
-    public void SetMoves_timerTxts(string info, Text[] txtArrey)
+    public void SetMoves_timerTxts(string info, Text[] texts)
     {
-        for (int i = 0; i < txtArrey.Length; i++)
+        for (int i = 0; i < texts.Length; i++)
         {
-            txtArrey[i].text = info;
+            texts[i].text = info;
         }
     }
 

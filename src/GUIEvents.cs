@@ -15,7 +15,7 @@ public class GUIEvents : MonoBehaviour
     private static System.Action cancelCallback;
     private static System.Action negativeCallback;
 
-    bool isAlldisable = true;
+    bool isAnyMenuOpen = true;
 
     // Update is called once per frame
     void Update()
@@ -24,18 +24,18 @@ public class GUIEvents : MonoBehaviour
         // is active.
         if (Input.GetKeyUp(KeyCode.Escape))
         {
-            isAlldisable = false;
-            // The loop stops at the first active child, so isAlldisable ends true if any menu is
+            isAnyMenuOpen = false;
+            // The loop stops at the first active child, so isAnyMenuOpen ends true if any menu is
             // open. With no children it stays false.
             foreach (Transform menu in GameObject.Find("CanvasGlobal").transform)
             {
-                isAlldisable = menu.gameObject.activeSelf;
+                isAnyMenuOpen = menu.gameObject.activeSelf;
                 if (menu.gameObject.activeSelf)
                 {
                     break;
                 }
             }
-            if (!isAlldisable && LevelManager.Instance.gameStatus == GameState.Map)
+            if (!isAnyMenuOpen && LevelManager.Instance.gameStatus == GameState.Map)
             {
                 CanvasGlobalMenu.Instance.mainMenu.SetActive(true);
             }
@@ -82,26 +82,26 @@ public class GUIEvents : MonoBehaviour
     {
         if(InitScript.loadingmenu ) {return;}
         // Unknown menu names fall back to SpinWheel.
-        RV_Menus mnus= RV_Menus.SpinWheel;
+        RV_Menus menu= RV_Menus.SpinWheel;
 
 
 
         if (menuName == "BoostShop")
         {
          
-            mnus = RV_Menus.BoosterMenu;
+            menu = RV_Menus.BoosterMenu;
         }
         else if (menuName == "PrizeWheel")
         {
-            mnus = RV_Menus.SpinWheel;
+            menu = RV_Menus.SpinWheel;
         }
         else if (menuName == "SpinTickets")
         {
-            mnus = RV_Menus.SpinTokens;
+            menu = RV_Menus.SpinTokens;
         }
         else if (menuName == "MapPage")
         {
-            mnus = RV_Menus.MapPage;
+            menu = RV_Menus.MapPage;
         }
 
         // The offline check comes first, so no ad is asked for without a network.
@@ -133,10 +133,10 @@ public class GUIEvents : MonoBehaviour
 
 
         {   
-            // Every reward from this path is GetGems. mnus only tells ShowRewardedAds which menu
+            // Every reward from this path is GetGems. menu only tells ShowRewardedAds which menu
             // it came from.
             InitScript.Instance.currentReward = RewardedAdsType.GetGems;
-            InitScript.Instance.ShowRewardedAds(mnus);
+            InitScript.Instance.ShowRewardedAds(menu);
         }
     }
 

@@ -426,13 +426,13 @@ public class Help : MonoBehaviour
         }
     }
 
-    void TutorialWithPopup(AnimationNames anime)
+    void TutorialWithPopup(AnimationNames animation)
     {
         help = true;
         step++;
         prefab.SetActive(true);
-        prefab.name = anime.ToString();
-        presentAnimation = anime;
+        prefab.name = animation.ToString();
+        presentAnimation = animation;
         ResetPrefabValues(prefab);
         StartCoroutine(prefab.GetComponent<HelpPopup>().Tutorial());
     }

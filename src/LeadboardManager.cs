@@ -16,7 +16,7 @@ public class LeadboardManager : MonoBehaviour
     private List<LeadboardObject> playerIconsList = new List<LeadboardObject> ();
     private Vector2 leftPosition = new Vector2 (-250, 17);
     private float width = 160;
-    private int pValue;
+    private int slotIndex;
 
     /// <summary>
     /// The last instance to wake becomes Instance, and earlier ones are not guarded against.
@@ -112,9 +112,8 @@ public class LeadboardManager : MonoBehaviour
 	              .WhereMatches ("fbID", regexp)
 	              .WhereEqualTo ("level", level)
 		              .Limit (5);
-	            // pValue is both the slot index and the place shown, so it restarts at zero for
-	            // each load.
-	            pValue = 0;
+	            // slotIndex also gives the place shown, so it restarts at zero for each load.
+	            slotIndex = 0;
 
 	            // The continuation may run off Unity's main thread, so it only fills FriendsData.
 	            // If the query failed, t.Result throws, the list stays empty and the fallback
@@ -169,48 +168,48 @@ public class LeadboardManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Adds one entry at the next slot. x = -250 + 160 * pValue, so the third entry (pValue 2) sits
-    /// at x = 70, y = 17.
+    /// Adds one entry at the next slot. x = -250 + 160 * slotIndex, so the third entry
+    /// (slotIndex 2) sits at x = 70, y = 17.
     /// </summary>
     public void BoardData(string uname = "", string uscore = "", string fbUserId = "")
     {
-        GameObject temp = Instantiate(playerIconPrefab);
-        LeadboardObject levelEditorObject = temp.GetComponent<LeadboardObject>();
+        GameObject playerIcon = Instantiate(playerIconPrefab);
+        LeadboardObject leadboardObject = playerIcon.GetComponent<LeadboardObject>();
         
 
-        playerIconsList.Add(levelEditorObject);
-        levelEditorObject.score.text = uscore;
-        levelEditorObject.playerName.text = uname;
-        levelEditorObject.place.text = (pValue + 1).ToString();
+        playerIconsList.Add(leadboardObject);
+        leadboardObject.score.text = uscore;
+        leadboardObject.playerName.text = uname;
+        leadboardObject.place.text = (slotIndex + 1).ToString();
 
         // The icon is the player's own picture, or the matching friend avatar. It keeps the prefab
         // sprite when no avatar matches.
         if (fbUserId == AccessToken.CurrentAccessToken.UserId)
         {
             
-            levelEditorObject.icon.sprite = FacebookManager.THIS.userProfile_pic;
+            leadboardObject.icon.sprite = FacebookManager.THIS.userProfile_pic;
         }
         else
             foreach (FriendAvatar fr in FacebookManager.THIS.listfrinds)
             {
                 if (fbUserId == fr.fId)
                 {
-                    levelEditorObject.icon.sprite = fr.image.sprite;
+                    leadboardObject.icon.sprite = fr.image.sprite;
                 }
             }
 
-        temp.transform.SetParent(container.transform);
-        temp.transform.localScale = Vector3.one;
-        temp.GetComponent<RectTransform>().anchoredPosition = leftPosition + Vector2.right * (width * pValue);
+        playerIcon.transform.SetParent(container.transform);
+        playerIcon.transform.localScale = Vector3.one;
+        playerIcon.GetComponent<RectTransform>().anchoredPosition = leftPosition + Vector2.right * (width * slotIndex);
 
         // Friends with score "0" are hidden, and the decrement cancels the increment below. The
         // next entry then reuses this slot and place number. The local player is always shown.
         if (fbUserId != AccessToken.CurrentAccessToken.UserId && uscore == "0")
         {
-            temp.SetActive(false);
-            pValue--;
+            playerIcon.SetActive(false);
+            slotIndex--;
         }
-        pValue++;
+        slotIndex++;
     }
 
 	/// <summary>
@@ -219,19 +218,19 @@ public class LeadboardManager : MonoBehaviour
 	/// </summary>
 	public void CreateUserOnBoard(int level)
     {
-        GameObject temp = Instantiate(playerIconPrefab);
-        LeadboardObject levelEditorObject = temp.GetComponent<LeadboardObject>();
+        GameObject playerIcon = Instantiate(playerIconPrefab);
+        LeadboardObject leadboardObject = playerIcon.GetComponent<LeadboardObject>();
 
-        playerIconsList.Add(levelEditorObject);
-        levelEditorObject.score.text = PlayerPrefs.GetInt("Score" + level).ToString();
-        levelEditorObject.playerName.text = "You";
-        levelEditorObject.place.text = "1";
+        playerIconsList.Add(leadboardObject);
+        leadboardObject.score.text = PlayerPrefs.GetInt("Score" + level).ToString();
+        leadboardObject.playerName.text = "You";
+        leadboardObject.place.text = "1";
         if (FacebookManager.THIS.userProfile_pic != null)
         {
-            levelEditorObject.icon.sprite = FacebookManager.THIS.userProfile_pic;
+            leadboardObject.icon.sprite = FacebookManager.THIS.userProfile_pic;
         }
 
-        temp.transform.SetParent(container.transform);
-        temp.transform.localScale = Vector3.one;
+        playerIcon.transform.SetParent(container.transform);
+        playerIcon.transform.localScale = Vector3.one;
     }
 }

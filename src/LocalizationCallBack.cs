@@ -46,12 +46,12 @@ public class LocalizationCallBack : MonoBehaviour
                 Data = Application.version;
                 break;
             case TypeofData.userID:
-                ParseUser parse_Id= ParseUser.CurrentUser;
+                ParseUser parseUser= ParseUser.CurrentUser;
                 // The id is shown only for a Facebook login with an authenticated Parse user;
                 // otherwise the value stays empty.
-                if (FB.IsLoggedIn && parse_Id.IsAuthenticated && parse_Id.ObjectId != null)
+                if (FB.IsLoggedIn && parseUser.IsAuthenticated && parseUser.ObjectId != null)
                 {
-                    Data = parse_Id.ObjectId;
+                    Data = parseUser.ObjectId;
                 }
                 break;
             case TypeofData.ContinueMoves:

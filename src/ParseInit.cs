@@ -7,9 +7,9 @@ public class ParseInit : MonoBehaviour {
     /// Sets up the Parse client on Start. The application id and server URL must match the backend.
     /// </summary>
     void Start () {
-        ParseInitializeBehaviour fbInit = new GameObject("ParseInitializeBehaviour").AddComponent<ParseInitializeBehaviour>();
-        fbInit.applicationID = "YOUR_PARSE_APPLICATION_ID";
-        fbInit.dotnetKey = "";
+        ParseInitializeBehaviour parseInit = new GameObject("ParseInitializeBehaviour").AddComponent<ParseInitializeBehaviour>();
+        parseInit.applicationID = "YOUR_PARSE_APPLICATION_ID";
+        parseInit.dotnetKey = "";
 
 		ParseClient.Initialize(new ParseClient.Configuration {
 				WindowsKey = "win_test",

@@ -64,28 +64,28 @@ public class RemoteRewardMenu : MonoBehaviour {
 
         // The integer overload excludes the upper bound, so indexes run 0 to Length-1; needs at
         // least one entry.
-        int num = UnityEngine.Random.Range (0,rewardTypes.Length) ;
+        int rewardIndex = UnityEngine.Random.Range (0,rewardTypes.Length) ;
 
 
 
-                rewardImage.sprite = rewardTypes [num].Icon;
-                currentType = rewardTypes [num].itemType;
+                rewardImage.sprite = rewardTypes [rewardIndex].Icon;
+                currentType = rewardTypes [rewardIndex].itemType;
 
                 if (currentType == BoxRewardType.Diamond) {
                     // Upper bound is exclusive, so a maximum of 5 yields 1 to 5 gems.
-                    int dCount = UnityEngine.Random.Range (1, UnityRemoteData.sr_maxDiamonds + 1);
-                    InitScript.Instance.AddGems (dCount);
-                    rewardCountText.text = "+" + dCount.ToString ();
-                    GameAnalytics.EarnVirtualCurrency (currencyType.gems.ToString (), dCount, menuPlacementType.special_reward,  sourceType.free);
+                    int diamondCount = UnityEngine.Random.Range (1, UnityRemoteData.sr_maxDiamonds + 1);
+                    InitScript.Instance.AddGems (diamondCount);
+                    rewardCountText.text = "+" + diamondCount.ToString ();
+                    GameAnalytics.EarnVirtualCurrency (currencyType.gems.ToString (), diamondCount, menuPlacementType.special_reward,  sourceType.free);
 
                 }
                 else if (currentType == BoxRewardType.Life) {
 
                     // For life rewards itemValue is a duration in minutes.
-                    InfiniteLifeTimer.Instance.OnInfiniteLife (rewardTypes [num].itemValue);
-                    rewardCountText.text = "" + rewardTypes [num].itemValue.ToString () + " min";
+                    InfiniteLifeTimer.Instance.OnInfiniteLife (rewardTypes [rewardIndex].itemValue);
+                    rewardCountText.text = "" + rewardTypes [rewardIndex].itemValue.ToString () + " min";
                 }
-                GameAnalytics.SpecialRewardClaimed(rewardTypes[num].itemValue.ToString(),rewardTypes[num].itemValue);
+                GameAnalytics.SpecialRewardClaimed(rewardTypes[rewardIndex].itemValue.ToString(),rewardTypes[rewardIndex].itemValue);
                 rewardObj.SetActive (true);
                 rewardObj.GetComponent<Animator> ().Play ("rewardanim");
             

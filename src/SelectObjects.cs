@@ -91,33 +91,33 @@ public class SelectObjects : MonoBehaviour {
         LevelMapDisplayer.instance.ChangeThemeOnMap();
 
         // This maps the same numbers as UpdateTheme, but only for the analytics label.
-        Themes curThemes;
+        Themes theme;
         switch (typeNum)
         {
-            case 1: curThemes = Themes.Plain_White; break;
-            case 2: curThemes = Themes.Show_White; break;
-            case 3: curThemes = Themes.Sea_Beach; break;
-            case 4: curThemes = Themes.Space_Galaxy; break;
-            case 5: curThemes = Themes.Ocean; break;
-            case 6: curThemes = Themes.Room; break;
-            case 7: curThemes = Themes.Library; break;
-            case 8: curThemes = Themes.Lab; break;
-            case 9: curThemes = Themes.Circus; break;
-            case 10: curThemes = Themes.Outdoor; break;
-            case 11: curThemes = Themes.Airport; break;
-            case 12: curThemes = Themes.Tribal; break;
-            case 13: curThemes = Themes.Halloween; break;
-            case 14: curThemes = Themes.Christmas; break;
+            case 1: theme = Themes.Plain_White; break;
+            case 2: theme = Themes.Show_White; break;
+            case 3: theme = Themes.Sea_Beach; break;
+            case 4: theme = Themes.Space_Galaxy; break;
+            case 5: theme = Themes.Ocean; break;
+            case 6: theme = Themes.Room; break;
+            case 7: theme = Themes.Library; break;
+            case 8: theme = Themes.Lab; break;
+            case 9: theme = Themes.Circus; break;
+            case 10: theme = Themes.Outdoor; break;
+            case 11: theme = Themes.Airport; break;
+            case 12: theme = Themes.Tribal; break;
+            case 13: theme = Themes.Halloween; break;
+            case 14: theme = Themes.Christmas; break;
             // An unknown number is reported as Sea_Beach. UpdateTheme applies nothing for it, and
             // the bad value stays saved.
             default: 
-                curThemes= Themes.Sea_Beach;
+                theme= Themes.Sea_Beach;
                 Debug.Log("Theme not Found");
                 break;
         }
         // The enum name is sent as the label, so renaming an enum value changes what analytics
         // receives.
-        GameAnalytics.ThemesButtonTracks(curThemes.ToString());
+        GameAnalytics.ThemesButtonTracks(theme.ToString());
     }
 
     /// <summary>

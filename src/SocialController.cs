@@ -143,7 +143,7 @@ public class SocialController : MonoBehaviour {
 		yield return new WaitForSeconds (0.2f);
 		int music = PlayerPrefs.GetInt ("Music");
 		int sound = PlayerPrefs.GetInt ("Sound");
-		int gooleLogin = PlayerPrefs.GetInt ("GoogleLogin", 0);
+		int googleLogin = PlayerPrefs.GetInt ("GoogleLogin", 0);
 		int noads = PlayerPrefs.GetInt ("DisableAds", 0);
 		int currentTheme = PlayerPrefs.GetInt ("GameTheme");
 		int currentSpots = PlayerPrefs.GetInt ("GameSpots");
@@ -163,7 +163,7 @@ public class SocialController : MonoBehaviour {
 
 		PlayerPrefs.SetInt ("Music", music);
 		PlayerPrefs.SetInt ("Sound", sound);
-		PlayerPrefs.SetInt ("GoogleLogin", gooleLogin);
+		PlayerPrefs.SetInt ("GoogleLogin", googleLogin);
 		PlayerPrefs.SetInt ("DisableAds", noads);
 		PlayerPrefs.SetInt ("GameTheme", currentTheme);
 		PlayerPrefs.SetInt ("GameSpots", currentSpots);
@@ -266,20 +266,20 @@ public class SocialController : MonoBehaviour {
 			return;
 		} 
 		if (!string.IsNullOrEmpty (result.RawResult)) {
-			var profile_ = Facebook.MiniJSON.Json.Deserialize (result.RawResult) as Dictionary<string, object>;
+			var graphProfile = Facebook.MiniJSON.Json.Deserialize (result.RawResult) as Dictionary<string, object>;
 			var profile = new Dictionary<string, string> ();
-			profile ["facebookId"] = getDataValueForKey (profile_, "id");
-			profile ["name"] = getDataValueForKey (profile_, "first_name");
+			profile ["facebookId"] = getDataValueForKey (graphProfile, "id");
+			profile ["name"] = getDataValueForKey (graphProfile, "first_name");
 			{
 				object location;
-				if (profile_.TryGetValue ("location", out location)) {
+				if (graphProfile.TryGetValue ("location", out location)) {
 					// The location object must be a dictionary with a "name" string, or the cast
 					// throws.
 					profile ["location"] = (string)((Dictionary<string, object>)location) ["name"];
 				}
 			}
-			profile ["gender"] = getDataValueForKey (profile_, "gender");
-			profile ["birthday"] = getDataValueForKey (profile_, "birthday");
+			profile ["gender"] = getDataValueForKey (graphProfile, "gender");
+			profile ["birthday"] = getDataValueForKey (graphProfile, "birthday");
 
 			// Empty values, including a missing facebookId, are removed below before saving, so
 			// the profile holds only fields that were present.
@@ -351,9 +351,9 @@ public class SocialController : MonoBehaviour {
 			}
 			if (submitscore.IsCompletedSuccessfully && Application.internetReachability != NetworkReachability.NotReachable)
 			{
-				ParseQuery<ParseObject> data_ = ParseObject.GetQuery ("levelsReward")
+				ParseQuery<ParseObject> levelsRewardQuery = ParseObject.GetQuery ("levelsReward")
 					.WhereEqualTo ("userid", ParseUser.CurrentUser);
-				var submitdata_ = data_.FindAsync().ContinueWith(t =>
+				var levelsRewardTask = levelsRewardQuery.FindAsync().ContinueWith(t =>
 					{
 						var listData = t.Result;
 						if (listData.ToList().Count == 0)
@@ -368,15 +368,15 @@ public class SocialController : MonoBehaviour {
 
 					});
 
-				while (submitdata_.IsCompleted == false)
+				while (levelsRewardTask.IsCompleted == false)
 				{
 					yield return null;
 				}
 
-				if (submitdata_.IsCompletedSuccessfully) {
+				if (levelsRewardTask.IsCompletedSuccessfully) {
 					Instance.serverLoadingStatus.GetComponent<Localize> ().SetTerm ("Savinggamedata");
 					InitUserData ();
-				} else if (submitdata_.IsCanceled || submitdata_.IsFaulted) {
+				} else if (levelsRewardTask.IsCanceled || levelsRewardTask.IsFaulted) {
 					ConnectionFailedToParse ();
 				}
 			}
@@ -459,18 +459,18 @@ public class SocialController : MonoBehaviour {
                     Task task = queryFriends.FindAsync().ContinueWith(t => {
 						var data = t.Result;
 						foreach (ParseObject user in data) {
-							FriendsOnMap friends = new FriendsOnMap();
-							friends.level = int.Parse(user.Get<string>("UserLevels_"));
-							friends.fbID = user.Get<string>("fbid");
+							FriendsOnMap friend = new FriendsOnMap();
+							friend.level = int.Parse(user.Get<string>("UserLevels_"));
+							friend.fbID = user.Get<string>("fbid");
 							// The player's own record is matched by the query but skipped here, so
 							// only friends are placed on the map.
-							if (friends.fbID != AccessToken.CurrentAccessToken.UserId) {
-								foreach (FriendAvatar imageF in FacebookManager.THIS.listfrinds) {
-									if (friends.fbID == imageF.fId) {
-										friends.userImage = imageF.image.sprite;
+							if (friend.fbID != AccessToken.CurrentAccessToken.UserId) {
+								foreach (FriendAvatar avatar in FacebookManager.THIS.listfrinds) {
+									if (friend.fbID == avatar.fId) {
+										friend.userImage = avatar.image.sprite;
 									}
 								}
-								SocialController.FriendsMapData[friends.level] = friends;
+								SocialController.FriendsMapData[friend.level] = friend;
 							}
 						}
 					});
@@ -509,8 +509,8 @@ public class SocialController : MonoBehaviour {
 		// After a defeat, map scrolling is re-enabled only if no global canvas panel is open.
 		if (LevelManager.Instance.gameStatus == GameState.GameOver) {
 			InitScript.mapScrolling = true;
-			foreach (Transform CG in InitScript.canvasGlobal) {
-				if (CG.gameObject.activeSelf == true) {
+			foreach (Transform menu in InitScript.canvasGlobal) {
+				if (menu.gameObject.activeSelf == true) {
 					InitScript.mapScrolling = false;
 				}
 			}
@@ -843,10 +843,10 @@ public class SocialController : MonoBehaviour {
 			yield return null;
 		}
 		if (submitscore.IsCompletedSuccessfully) {
-			ParseQuery<ParseObject> data_ = ParseObject.GetQuery ("levelsReward")
+			ParseQuery<ParseObject> levelsRewardQuery = ParseObject.GetQuery ("levelsReward")
 				.WhereEqualTo ("userid", ParseUser.CurrentUser);
 
-			var submitdata_ = data_.FindAsync().ContinueWith(t => {
+			var levelsRewardTask = levelsRewardQuery.FindAsync().ContinueWith(t => {
 				var listData = t.Result;
 				if (listData.ToList().Count > 0)
 				{
@@ -858,13 +858,13 @@ public class SocialController : MonoBehaviour {
 					UserData.leveRewards.Add ("level_Reward", InitScript.Instance.levelRewards);
 				}
 			});
-			while (submitdata_.IsCompleted == false)
+			while (levelsRewardTask.IsCompleted == false)
 			{
 				yield return null;
 			}
-			if (submitdata_.IsCompletedSuccessfully) {
+			if (levelsRewardTask.IsCompletedSuccessfully) {
 				UserUpdatedData.Instance.UpdateDataOnFbLogin ();
-			} else if (submitdata_.IsFaulted || submitdata_.IsCanceled) {
+			} else if (levelsRewardTask.IsFaulted || levelsRewardTask.IsCanceled) {
 				ConnectionFailedToParse ();
 			}
 		} else if(submitscore.IsFaulted || submitscore.IsCanceled){

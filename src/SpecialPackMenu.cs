@@ -104,10 +104,10 @@ public class SpecialPackMenu : MonoBehaviour
             {
                 packsTexts[value].offerPrice.text = UnityInAppsIntegration.localPrices[value + 3];
                 packsTexts[value].actualPrice.text = UnityInAppsIntegration.localPrices[value + 7];
-                double ratio1 = (UnityInAppsIntegration.localpriceValues[value + 7] * 100f) / UnityInAppsIntegration.localpriceValues[value + 3];
+                double ratio = (UnityInAppsIntegration.localpriceValues[value + 7] * 100f) / UnityInAppsIntegration.localpriceValues[value + 3];
                 // No percentage is shown for slot 3 on this path.
                 if (value != 3)
-                    packsTexts[value].offerPercentage.text = (100 - System.Math.Ceiling(ratio1)).ToString() + "%";
+                    packsTexts[value].offerPercentage.text = (100 - System.Math.Ceiling(ratio)).ToString() + "%";
             }
         }
         // The name is set even when the store is offline or not initialised.
@@ -143,8 +143,8 @@ public class SpecialPackMenu : MonoBehaviour
             packsTexts[3].offerPrice.text = UnityInAppsIntegration.localPrices[remoteInapCutvalue];
             packsTexts[3].actualPrice.text = UnityInAppsIntegration.localPrices[remoteInappValue];
             // Same formula as for the other packs: 100 - ceil(100 * purchase price / cut price).
-            double ratio3 = (UnityInAppsIntegration.localpriceValues[remoteInappValue] * 100f) / UnityInAppsIntegration.localpriceValues[remoteInapCutvalue];
-            packsTexts[3].offerPercentage.text = (100 - System.Math.Ceiling(ratio3)).ToString() + "%";
+            double ratio = (UnityInAppsIntegration.localpriceValues[remoteInappValue] * 100f) / UnityInAppsIntegration.localpriceValues[remoteInapCutvalue];
+            packsTexts[3].offerPercentage.text = (100 - System.Math.Ceiling(ratio)).ToString() + "%";
         }
     }
 

@@ -248,7 +248,7 @@ public class UserUpdatedData : MonoBehaviour {
 	/// refreshed. Empty values are skipped. A non-numeric value makes int.Parse throw, which ends
 	/// the restore before PlayerPrefs.Save.
 	/// </summary>
-	public void GetBoosterdataFromServer(Dictionary<string,string> boosterData,Dictionary<string,string> levelsReward,Dictionary<string, object> otherDataVale){
+	public void GetBoosterdataFromServer(Dictionary<string,string> boosterData,Dictionary<string,string> levelsReward,Dictionary<string, object> otherDataValue){
         int MaxLevel = PlayerPrefs.GetInt("CurrentUnlockedLevel",1);
 		if (PlayerPrefs.GetInt ("OnfirstLogin") == 0) {
 			foreach (var element in boosterData) {
@@ -277,9 +277,9 @@ public class UserUpdatedData : MonoBehaviour {
 				}
 			}
 			PlayerPrefs.SetInt ("CurrentUnlockedLevel", MaxLevel);
-			if (otherDataVale != null && otherDataVale.Count > 0) {
-				if (otherDataVale.Count > 0) {
-					foreach (KeyValuePair<string, object> data in otherDataVale) {
+			if (otherDataValue != null && otherDataValue.Count > 0) {
+				if (otherDataValue.Count > 0) {
+					foreach (KeyValuePair<string, object> data in otherDataValue) {
 						if (data.Key.Contains ("InApp_PurchaseCount")) {
 							InitScript.otherData [data.Key] = data.Value;
 							PlayerPrefs.SetInt (data.Key, int.Parse (data.Value.ToString ()));

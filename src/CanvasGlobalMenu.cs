@@ -72,7 +72,7 @@ public class CanvasGlobalMenu : MonoBehaviour
     {
         // Styles outside 1–4 leave every button unchanged; each sprite array needs at least num
         // entries.
-        if (num > 0 & num < 5)
+        if (num > 0 && num < 5)
         {
             for (int i = 0; i < menuADbuttons.Length; i++)
             {

@@ -96,7 +96,7 @@ public class TestGPGMenu : MonoBehaviour {
             // everything as it was.
             MobileNativePopups.OpenAlertDialog("Google Play Games", "Are you sure!..Want to logout from google play games", "Sign Out", "Cancel", () => {
                 //On Button 1 Click
-                icon.GetComponent<Image>().sprite = colorImage;
+                icon.sprite = colorImage;
                 ((PlayGamesPlatform)Social.Active).SignOut();
                 // Clearing the flag stops Start from signing in automatically on the next launch.
                 PlayerPrefs.SetInt("GoogleLogin", 0);
@@ -116,7 +116,7 @@ public class TestGPGMenu : MonoBehaviour {
                     // Achievements are caught up as soon as sign-in succeeds, so milestones
                     // reached while signed out are not lost.
                     UnlockOnStart();
-                    icon.GetComponent<Image>().sprite = grey;
+                    icon.sprite = grey;
                     // Setting the flag makes later launches sign in automatically from Start.
                     PlayerPrefs.SetInt("GoogleLogin", 1);
                     GameAnalytics.ButtonTracks("GooglePlay", "Login");
@@ -155,7 +155,7 @@ public class TestGPGMenu : MonoBehaviour {
                 {
                     AchiveButton.SetActive(true);
                     UnlockOnStart();
-                    icon.GetComponent<Image>().sprite = grey;
+                    icon.sprite = grey;
                     PlayerPrefs.SetInt("GoogleLogin", 1);
                     GameAnalytics.ButtonTracks("GooglePlay", "Achievement");
                 }
@@ -190,7 +190,7 @@ public class TestGPGMenu : MonoBehaviour {
                {
                    AchiveButton.SetActive(true);
                    UnlockOnStart();
-                   icon.GetComponent<Image>().sprite = grey;
+                   icon.sprite = grey;
                    PlayerPrefs.SetInt("GoogleLogin", 1);
 
                }

@@ -17,7 +17,6 @@ public class UniformModifier : ProceduralImageModifier {
 	/// The rect is ignored and every corner gets the same radius, e.g. 8 gives (8, 8, 8, 8).
 	/// </summary>
 	public override UnityEngine.Vector4 CalculateRadius(UnityEngine.Rect imageRect) {
-		float r = this.radius;
-		return new UnityEngine.Vector4(r, r, r, r);
+		return new UnityEngine.Vector4(this.radius, this.radius, this.radius, this.radius);
 	}
 }
